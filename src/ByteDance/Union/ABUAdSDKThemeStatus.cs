@@ -1,0 +1,17 @@
+namespace ByteDance.Union
+{
+	/**
+	 * 广告SDK主题状态
+	 */
+	public enum ABUAdSDKThemeStatus
+	{
+		/**
+		 * 简约
+		 */
+		ABUAdSDKThemeStatusNormal = 0,
+		/**
+		 * 炫酷
+		 */
+		ABUAdSDKThemeStatusNight = 1
+	}
+}
