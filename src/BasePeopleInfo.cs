@@ -17,7 +17,7 @@ public struct PingJiTerm
 
 	public string GetDes()
 	{
-		if(termtype == PingJiTermType.PingJiTerm_keshi)
+		if(termtype == PingJiTermType.PingJiTerm_unlock)
 		{
 			// data0 holds a KeShiType value here.
 			return string.Format(LgManager.GetLgById(345),LgManager.GetKeShiName((KeShiType)(int)data0));

@@ -67,9 +67,9 @@ public class CanTeenInfo
     public  void GetProduceList( out List<CellDataInfo> list )
     {
         list = new List<CellDataInfo>();
-        // Walks every type below ProduceType_MAX so the list always holds one cell per type,
+        // Walks every type below ProduceType_Count so the list always holds one cell per type,
         // unlocked or not.
-        for (ProduceType type = ProduceType.ProduceType_0; type < ProduceType.ProduceType_MAX; type++)
+        for (ProduceType type = ProduceType.ProduceType_0; type < ProduceType.ProduceType_Count; type++)
         {
             ProduceInfo produceInfo = GetProduceInfo(type);
             if (produceInfo == null)

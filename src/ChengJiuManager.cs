@@ -151,9 +151,9 @@ public class ChengJiuManager : IGameManager
 
             // Older files without the isok attribute load as false.
             IsPirate = false;
-            if (rootelm.HasAttribute("isok"))
+            if (chengjiulist.HasAttribute("isok"))
             {
-                IsPirate = int.Parse(rootelm.GetAttribute("isok")) == 1;
+                IsPirate = int.Parse(chengjiulist.GetAttribute("isok")) == 1;
             }
 
             XmlNodeList cjelmlist = chengjiulist.ChildNodes;

@@ -265,6 +265,35 @@ public enum ZhaoPingType
 
     ZhaoPingType_count,
 }
+/// <summary>
+/// Kind of a recruitment pool: ZhaoPinType_PeoType recruits one staff type (doctor or nurse) and
+/// is named after it. Not the same as ZhaoPingType, which is the recruitment plan.
+/// </summary>
+public enum ZhaoPinType
+{
+    ZhaoPinType_PeoType,
+}
+/// <summary>
+/// Doctor ranks (ZhiCheng), lowest first; every value is below GlobaleData.MaxDoctorLvl() (4).
+/// </summary>
+public enum DoctorLvlType
+{
+    jieriye,    // 住院医师
+    zhuzhiyi,   // 主治医师
+    fuzhuren,   // 副主任医师
+    zhuren,     // 主任医师
+}
+/// <summary>
+/// Nurse ranks (ZhiCheng), lowest first; every value is below GlobaleData.MaxNurseLvl() (5).
+/// </summary>
+public enum NurseLvlType
+{
+    SHIXIN,         // 护士
+    zhuhushi,       // 护师
+    zhuguancihushi, // 主管护师
+    fuzhuren,       // 副主任护师
+    zhuren,         // 主任护师
+}
 public enum GameState
 {
     GameState_mainUI,

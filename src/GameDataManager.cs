@@ -103,7 +103,7 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 	/// Fails without change when funds are short, showing a message only if istips is set. Equal
 	/// funds succeed and leave 0, so money never goes negative here.
 	/// </summary>
-	public bool DeductMoney(BigInteger value, bool istips) {
+	public bool DeductMoney(BigInteger value, bool istips = true) {
 
 		if (HosptialMoney < value) {
 			if (istips) {
@@ -117,7 +117,7 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 		return true;
 	}
 
-	public bool DeductMoney(long value, bool istips) {
+	public bool DeductMoney(long value, bool istips = true) {
 		BigInteger v = new BigInteger(value);
 		return DeductMoney(v, istips);
 	}
@@ -217,18 +217,18 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 		if (lvl == 1) {
 			PingJiTerms terms = new PingJiTerms();
 			terms.InitInfo();
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KEYBEN, 0));
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.ZHENGXING, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_guke, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_neike, 0));
 			pingjitermslist.Add(terms);
 			return;
 		} else if (lvl == 2) {
 
 			PingJiTerms terms = new PingJiTerms();
 			terms.InitInfo();
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KEYAN, 0));
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.YAJIBING, 0));
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_keshilvl, (int)KeShiType.KEYAN, 5));
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_keshilvl, (int)KeShiType.YAJIBING, 5));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_waike, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_erke, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_keshilvl, (int)KeShiType.KeShiType_waike, 5));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_keshilvl, (int)KeShiType.KeShiType_erke, 5));
 			pingjitermslist.Add(terms);
 			return;
 
@@ -236,8 +236,8 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 
 			PingJiTerms terms = new PingJiTerms();
 			terms.InitInfo();
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.NEIKE, 0));
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.WAIKE, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_jinshenxinli, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_fuchan, 0));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.jieriye, 1));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_nurselimit, (int)NurseLvlType.SHIXIN, 1));
 			pingjitermslist.Add(terms);
@@ -247,8 +247,8 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 
 			PingJiTerms terms = new PingJiTerms();
 			terms.InitInfo();
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.ZHONGYI, 0));
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.WEIJIJIU, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_kouqiang, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_erbi, 0));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.jieriye, 2));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.zhuzhiyi, 1));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_nurselimit, (int)NurseLvlType.SHIXIN, 2));
@@ -260,7 +260,7 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 
 			PingJiTerms terms = new PingJiTerms();
 			terms.InitInfo();
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.ZHONGLIU, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_yanke, 0));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_carpos, 1000, 0));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.jieriye, 5));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.zhuzhiyi, 1));
@@ -272,8 +272,8 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 		} else if (lvl == 6) {
 			PingJiTerms terms = new PingJiTerms();
 			terms.InitInfo();
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KEXUE, 0));
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.ERKE, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_yixue, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_mazui, 0));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.jieriye, 6));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.zhuzhiyi, 2));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.fuzhuren, 1));
@@ -286,7 +286,7 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 
 			PingJiTerms terms = new PingJiTerms();
 			terms.InitInfo();
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_keshilvl, (int)KeShiType.ZHENGXING, 20));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_keshilvl, (int)KeShiType.KeShiType_neike, 20));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.jieriye, 8));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.zhuzhiyi, 3));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.fuzhuren, 1));
@@ -299,8 +299,8 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 
 			PingJiTerms terms = new PingJiTerms();
 			terms.InitInfo();
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.PFK, 0));
-			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.CHULIYI, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_other, 0));
+			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_unlock, (int)KeShiType.KeShiType_zhongliu, 0));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.jieriye, 12));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.zhuzhiyi, 4));
 			terms.AddTerm(new PingJiTerm(PingJiTermType.PingJiTerm_doctorlimit, (int)DoctorLvlType.fuzhuren, 2));
@@ -436,6 +436,7 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 		GameEventM.InitInfo();
 		ChengJiuM.InitInfo();
 		XuanChuanM.InitInfo();
+		shechipinM = new SheChiPinManager();
 	}
 
 	/// <summary>

@@ -13,7 +13,8 @@ public enum MyPlatformType
     Platform_Tap,
     Platform_Ios,
     Platform_haouyou,
-    Platform_4399
+    Platform_4399,
+    Platform_Pc,
 }
 
 /// <summary>
@@ -42,6 +43,25 @@ public enum LogType
 {
     LogType_good,
     LogType_error,
+    // 普通提示（白色）
+    LogType_normal,
+}
+
+/// <summary>
+/// PopBox.Show 的打开方式；popBoxType_show 为 0，与直接传 0 的调用相同。
+/// </summary>
+public enum popBoxOpenType
+{
+    popBoxType_show = 0,
+}
+
+/// <summary>
+/// Index into PopBoxInfo.btnTitle, matching the PopBox button children "0" and "1".
+/// </summary>
+public enum buttonType
+{
+    buttonType_ok = 0,
+    buttonType_cancel = 1,
 }
 
 #endregion

@@ -257,8 +257,7 @@ public class HospitalInfo
         return keshiinfo;
     }
     /// <summary>
-    /// The loop assigns instead of adding, so the result is only the TodayPeo of the last open
-    /// department visited. Dictionary order decides which one that is.
+    /// Today's patients of all open departments.
     /// </summary>
     public long GetTodayPeo()
     {
@@ -267,7 +266,7 @@ public class HospitalInfo
         {
             if (i.IsOpen)
             {
-                peo = i.TodayPeo;
+                peo += i.TodayPeo;
             }
         }
         return peo;

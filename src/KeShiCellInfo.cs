@@ -1,4 +1,3 @@
-using Game;
 using System.Collections.Generic;
 using System.Xml;
 using System.Text;
@@ -227,7 +226,7 @@ public class KeShiCellInfo : CellDataInfo
         BeginZhaoPin(GetZhaoPinInfo(type), num);
     }
 
-    public void BeginZhaoPin(ZhaoPinInfo zhaopininfo, int num)
+    public void BeginZhaoPin(ZhaoPinInfo zhaopininfo, int num = 1)
     {
         zhaopininfo.BeginZhaoPin(num);
     }
@@ -246,7 +245,7 @@ public class KeShiCellInfo : CellDataInfo
         {
             return false;
         }
-        HospitalInfo hinfo = GameDataManager.HospitalInfo();
+        HospitalInfo hinfo = Game.GameDataManager.HospitalInfo();
         totalpeo = jianlipeolist.Count;
 
         for (int i=0;i < totalpeo; i++)
@@ -342,7 +341,7 @@ public class KeShiCellInfo : CellDataInfo
 
     private void Leavejob(List<PeopleInfo> leaveList, ref List<PeopleInfo> targetlist, PeoType type)
     {
-         TimeInfo tinfo = GameDataManager.GetTimeInfo();
+         TimeInfo tinfo = Game.GameDataManager.GetTimeInfo();
         // Nobody quits during the first five months of year 1.
         if (tinfo.year == 1 && tinfo.month <= 5)
         {
@@ -602,7 +601,7 @@ public class KeShiCellInfo : CellDataInfo
     }
     private void GetNeedAbility(ref float doctorV, ref float nurseV)
     {
-        int hosptialLvl = GameDataManager.HospitalLvl;
+        int hosptialLvl = Game.GameDataManager.HospitalLvl;
         int keshiLvl = GetShowLvl();
         float totalJiezhen = GetYuJiBadPeoNum(false);
 
@@ -750,7 +749,7 @@ public class KeShiCellInfo : CellDataInfo
 
         if (0 < profit)
         {
-            GameDataManager.AddMoney(profit);
+            Game.GameDataManager.AddMoney(profit);
         }
 
         // The countdowns tick after income, so the upgraded level first affects the next day's
@@ -810,7 +809,7 @@ public class KeShiCellInfo : CellDataInfo
         monthJiezhenpeonum.ChangeValue(jieZhenPeoNum);
         monthIncome.ChangeValue(a);
 
-        int index = GameDataManager.GetTimeInfo().day;
+        int index = Game.GameDataManager.GetTimeInfo().day;
         // The day of the month is 1-based, so day 1 writes slot 0; the array holds 30 slots, so a
         // day above 30 throws. The rate is capped at 100 even though the factor itself can exceed
         // 1.

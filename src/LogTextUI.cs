@@ -34,7 +34,7 @@ public class LogTextUI : MonoBehaviour, IUIManager
     /// <summary>
     /// 显示
     /// </summary>
-    public void Show(string des,LogType type)
+    public void Show(string des,LogType type = LogType.LogType_normal)
     {
         desText.text = des;
         // Only normal uses the white color; both good and error show in red.

@@ -42,7 +42,6 @@ public class PeopleListUI : MonoBehaviour, IUIManager
             new TitleConfig(294,145),//招聘时间 
             new TitleConfig(295,145),//生日 
             new TitleConfig(296,120),//忠诚度
-            new TitleConfig(297,120),//考虑离职
             new TitleConfig(299,210),//考试职数 
             new TitleConfig(300,145), //科室类型
             new TitleConfig(449,90) //考试结果

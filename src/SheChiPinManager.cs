@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
-using Util;
 
 public class SheChiPinManager
 {
@@ -50,7 +49,7 @@ public class SheChiPinManager
         int startid = beginid;
         int cellsize = 0;
         // A type not listed here gets size 0 and yields an empty list.
-        if (type == SheChiType.SheChiType_MTC)
+        if (type == SheChiType.ShiChiType_motuoche)
         {
             cellsize = LgManager.GetMTCSize();
         }

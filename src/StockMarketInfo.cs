@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
-using Util;
 
 
 public class StockMarketInfo
@@ -82,7 +81,7 @@ public class StockMarketInfo
         GlobaleData.ResetRandSeed();
         // Adds any stock type missing from the list, so after this the list holds exactly one
         // entry per type.
-        for (GuPiaoType gptype = GuPiaoType.GuPiao_001; gptype < GuPiaoType.GuPiao_max; gptype++)
+        for (GuPiaoType gptype = GuPiaoType.GuPiao_001; gptype < GuPiaoType.GeneType_count; gptype++)
         {
             bool have = false;
             for (int i = 0; i < shichanggupiaolist.Count; i++)

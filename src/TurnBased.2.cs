@@ -144,7 +144,7 @@ public class TurnBased : MonoBehaviour, IGameManager
         //自动保存
         if (Game.GameDataManager.GetTimeInfo().day == 1)
         {
-            Game.GameDataManager.SaveFile();
+            Game.GameDataManager.SaveFile(0);
         }
 
         GameEventManager geventm = Game.GameDataManager.GameEventM;

@@ -16,7 +16,7 @@ public class XuanChuanManager
 
     public void InitInfo()
     {
-
+        playerXuanChuanCellInfo.Clear();
     }
 
     public float GetXuanChuanBuffRate()
@@ -36,7 +36,7 @@ public class XuanChuanManager
 
     public void GetXuanChuanList(List<CellDataInfo> datalist)
     {
-        for (XuanChuanType i = XuanChuanType.XuanChuanType_fachuandan; i < XuanChuanType.XuanChuanType_max; i++)
+        for (XuanChuanType i = XuanChuanType.XuanChuanType_fachuandan; i < XuanChuanType.XuanChuanType_count; i++)
         {
             XuanChuanCellInfo xuanChuanCellInfo = null;
             for (int j = 0; j < playerXuanChuanCellInfo.Count; j++)

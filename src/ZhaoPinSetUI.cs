@@ -217,7 +217,7 @@ public class ZhaoPinSetUI : MonoBehaviour, IUIManager
                     Game.GameDataManager.ChengJiuM.IsPirate = true;
                 }
 
-                string str = LgManager.GetLgById(zinfo.ZhaoPinPeoType == PeoType.PeoType_nurse ? 474 : 475);
+                string str = LgManager.GetLgById(zinfo.ZhaoPinPeoType == PeoType.PeoType_doctor ? 474 : 475);
                 Game.Instance.LogTextUI.Show(str, LogType.LogType_good);
 
                 selDateInfo.BeginZhaoPin(zinfo);

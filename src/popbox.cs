@@ -207,7 +207,7 @@ public class PopBox : MonoBehaviour, IUIManager
     }
 
 
-    public void Show(PopBoxInfo info, int v)
+    public void Show(PopBoxInfo info, int v = 0)
     {
         // An empty title falls back to the default title text.
         if (info.title == string.Empty)

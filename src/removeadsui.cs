@@ -35,6 +35,9 @@ public class RemoveadsUI : MonoBehaviour, IUIManager
 
     public void Show()
     {
+        this.gameObject.SetActive(true);
+        this.transform.SetAsLastSibling();
+        UdpateInfo();
     }
 
     public void Hide()

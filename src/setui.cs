@@ -23,7 +23,24 @@ public class SetUI : MonoBehaviour ,IUIManager
 
     public void CDKSureClick()
     {
+        // Same check as RemoveadsUI.BtnClickEvent: an empty field does nothing.
+        if (cdkInputfield.text == string.Empty)
+        {
+            return;
+        }
 
+        int keyindex = Game.GameDataManager.ChengJiuM.GetKeyIndex();
+        string str = cdkInputfield.text;
+
+        if (GlobaleData.IsVaildCDK(keyindex, str))
+        {
+            Game.GameDataManager.ChengJiuM.UpdateCDKey(str);
+            Game.Instance.LogTextUI.Show("激活成功！", LogType.LogType_good);
+        }
+        else
+        {
+            Game.Instance.LogTextUI.Show("激活码错误！", LogType.LogType_error);
+        }
     }
     public void Init()
     {

@@ -1,0 +1,28 @@
+// Stand-in for the ad SDK's banner, native and splash ad objects, which the game's callback
+// interfaces (src/ByteDance/Union) name but never create. They show nothing.
+namespace ByteDance.Union
+{
+    /// <summary>A loaded banner ad.</summary>
+    public class ABUBannerAd
+    {
+        public void Dispose()
+        {
+        }
+    }
+
+    /// <summary>A loaded native (feed) ad.</summary>
+    public class ABUNativeAd
+    {
+        public void Dispose()
+        {
+        }
+    }
+
+    /// <summary>A loaded splash ad.</summary>
+    public class ABUSplashAd
+    {
+        public void Dispose()
+        {
+        }
+    }
+}
