@@ -40,12 +40,15 @@ public class Player
         PlayerLoop.RunFrame();
     }
 
-    public void Run(string line)
+    /// <summary>
+    /// Runs one typed command; false when it failed.
+    /// </summary>
+    public bool Run(string line)
     {
         string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0].StartsWith("#"))
         {
-            return;
+            return true;
         }
         string rest = words.Length > 1 ? words[1].Trim() : "";
         string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -63,12 +66,14 @@ public class Player
                 case "wait": Wait(float.Parse(args[0], CultureInfo.InvariantCulture)); break;
                 case "show": output.Write(Screen()); break;
                 case "quit": Application.Quit(); break;
-                default: output.WriteLine("? press Panel.Method [args] | cell Panel row type [button] | click path | type path text | toggle path true|false | slider path value | frames N | wait seconds | show | quit"); break;
+                default: output.WriteLine("? press Panel.Method [args] | cell Panel row type [button] | click path | type path text | toggle path true|false | slider path value | frames N | wait seconds | show | quit"); return false;
             }
+            return true;
         }
         catch (Exception e)
         {
             output.WriteLine("! " + (e is TargetInvocationException ? e.InnerException : e));
+            return false;
         }
     }
 

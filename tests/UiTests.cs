@@ -12,24 +12,11 @@ using Xunit;
 /// </summary>
 public class UiTests
 {
-    static Game game;
-
-    // One game for the class, started with a new hospital. Game and TurnBased stay disabled so
-    // frames run without the boot and without days passing.
+    // A new hospital, started as the start program does; time stays paused.
     static Game NewGame()
     {
-        if (game == null)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "hg-uitests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("HOSPITAL_DATA_PATH", dir);
-            new GameObject("MusicManager").AddComponent<MusicManager>();
-            new GameObject("AdsManager").AddComponent<AdsManager>();
-            game = new GameObject("Game").AddComponent<Game>();
-            game.enabled = false;
-            Game.TurnBased.enabled = false;
-        }
-        game.BeginGame("测试");
-        return game;
+        TestGame.NewGame();
+        return Game.Instance;
     }
 
     static ScroViewList KeShiList(Game g)
