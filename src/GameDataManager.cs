@@ -685,7 +685,7 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 		// Header attributes are read back by OpenFileHeader and OpenFile by name; renaming any of
 		// gameday, time2, tempname, templvl, tempmoney or tempsw breaks loading of saves written
 		// before the change.
-		string a = string.Format("<kakaku  官方QQ群=\"{0}\" 郑重声明=\"为了避免存档失效，请勿随意修改存档\" version=\"{1}\" gameday=\"{2}\" time=\"{3}\" time2=\"{4}\" tempname=\"{5}\" templvl=\"{6}\" tempmoney=\"{7}\" tempsw=\"{8}\" >", GlobaleData.GetQQString(), GlobaleData.GetGameVersion(), Day, nowtime.ToString("yyyy-MM-dd hh:mm:ss"), nowtime.ToFileTime().ToString(), HospitalName, HospitalLvl, HosptialMoney.ToString(), Prestige());
+		string a = string.Format("<kakaku  官方QQ群=\"{0}\" 郑重声明=\"为了避免存档失效，请勿随意修改存档\" version=\"{1}\" gameday=\"{2}\" time=\"{3}\" time2=\"{4}\" tempname=\"{5}\" templvl=\"{6}\" tempmoney=\"{7}\" tempsw=\"{8}\" >", GlobaleData.GetQQString(), GlobaleData.GetGameVersion(), Day, nowtime.ToString("yyyy-MM-dd HH:mm:ss"), nowtime.ToFileTime().ToString(), HospitalName, HospitalLvl, HosptialMoney.ToString(), Prestige());
 		return a;
 	}
 

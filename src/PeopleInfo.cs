@@ -46,7 +46,8 @@ public class PeopleInfo : CellDataInfo
         int xueli;
         if (type == PeoType.PeoType_doctor)
         {
-            Age = Random.Range(24, 56);
+            // 应聘者不到退休年龄（女 55 岁）
+            Age = Random.Range(24, Mathf.Min(56, GlobaleData.GetTuiXiuAge(Sex)));
             xueli = Random.Range((int)XueLiType.XueLi_dazhuan, (int)XueLiType.XueLiType_count);
             Ability = 10 + xueli * 3 + Random.Range(0f, 8f);
         }

@@ -116,8 +116,8 @@ public class StockMarketInfo
             if (isInit)
             {
                 minday = 1;
-                maxday = time.day + 1;
-                // The back-fill is limited to at most the last 101 days, ending at time.day + 1,
+                maxday = time.totalDay + 1;
+                // The back-fill is limited to at most the last 101 days, ending at totalDay + 1,
                 // starting no earlier than day 1.
                 minday = Mathf.Max(maxday - 100, minday);
             }

@@ -163,7 +163,7 @@ public class Player
 
     /// <summary>
     /// The texts of the shown objects in hierarchy order: "path: text", a button as "[path]" with
-    /// its label, a field as "path <text>", a toggle as "path (on)".
+    /// its label, a field as "path <text>", a toggle as "path (on)", a shown empty node as "(path)".
     /// </summary>
     public string Screen()
     {
@@ -180,6 +180,10 @@ public class Player
         if (!node.gameObject.activeSelf)
         {
             return;
+        }
+        if (node.childCount == 0 && node.GetComponents<Component>().Length == 1)
+        {
+            sb.AppendLine("(" + path + ")");
         }
         if (node.TryGetComponent(out Button button))
         {
