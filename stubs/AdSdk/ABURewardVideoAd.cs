@@ -20,27 +20,13 @@ namespace ByteDance.Union
         static readonly object playLock = new object();
         static ABURewardVideoAd playing;
 
-        readonly string unitId;
         bool shown;
         Stopwatch clock;
         Timer timer;
         Action onComplete;
 
-        ABURewardVideoAd(string unitId)
+        ABURewardVideoAd()
         {
-            this.unitId = unitId;
-        }
-
-        /// <summary>The ad unit the video was loaded for.</summary>
-        public string UnitId
-        {
-            get { return unitId; }
-        }
-
-        /// <summary>True from a load until the video is shown.</summary>
-        public bool IsReady
-        {
-            get { return !shown; }
         }
 
         /// <summary>
@@ -54,7 +40,7 @@ namespace ByteDance.Union
                 onError(40001, "ad unit id is empty");
                 return;
             }
-            onLoad(new ABURewardVideoAd(unitId));
+            onLoad(new ABURewardVideoAd());
             onCached();
         }
 

@@ -5,24 +5,15 @@ namespace ByteDance.Union
     /// <summary>A loaded banner ad.</summary>
     public class ABUBannerAd
     {
-        public void Dispose()
-        {
-        }
     }
 
     /// <summary>A loaded native (feed) ad.</summary>
     public class ABUNativeAd
     {
-        public void Dispose()
-        {
-        }
     }
 
     /// <summary>A loaded splash ad.</summary>
     public class ABUSplashAd
     {
-        public void Dispose()
-        {
-        }
     }
 }

@@ -6,15 +6,12 @@ using System;
 namespace BigInteger2
 {
     /// <summary>Immutable whole number of any size.</summary>
-    public class BigInteger : IComparable
+    public class BigInteger
     {
         const string Digits = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
         readonly System.Numerics.BigInteger value;
 
-        public BigInteger() { }
         public BigInteger(long value) { this.value = value; }
-        public BigInteger(ulong value) { this.value = value; }
-        public BigInteger(BigInteger bi) { value = bi.value; }
         BigInteger(System.Numerics.BigInteger value) { this.value = value; }
 
         /// <summary>Digits in the given radix (2..36), optional leading '-'.</summary>
@@ -35,53 +32,17 @@ namespace BigInteger2
         }
 
         public static implicit operator BigInteger(long value) { return new BigInteger(value); }
-        public static implicit operator BigInteger(ulong value) { return new BigInteger(value); }
         public static implicit operator BigInteger(int value) { return new BigInteger((long)value); }
-        public static implicit operator BigInteger(uint value) { return new BigInteger((ulong)value); }
 
         public static BigInteger operator +(BigInteger a, BigInteger b) { return new BigInteger(a.value + b.value); }
         public static BigInteger operator -(BigInteger a, BigInteger b) { return new BigInteger(a.value - b.value); }
-        public static BigInteger operator *(BigInteger a, BigInteger b) { return new BigInteger(a.value * b.value); }
-        public static BigInteger operator /(BigInteger a, BigInteger b) { return new BigInteger(a.value / b.value); }
-        public static BigInteger operator %(BigInteger a, BigInteger b) { return new BigInteger(a.value % b.value); }
-        public static BigInteger operator -(BigInteger a) { return new BigInteger(-a.value); }
-        public static BigInteger operator ++(BigInteger a) { return new BigInteger(a.value + 1); }
-        public static BigInteger operator --(BigInteger a) { return new BigInteger(a.value - 1); }
 
-        public static bool operator ==(BigInteger a, BigInteger b)
-        {
-            if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return ReferenceEquals(a, b);
-            return a.value == b.value;
-        }
-
-        public static bool operator !=(BigInteger a, BigInteger b) { return !(a == b); }
         public static bool operator <(BigInteger a, BigInteger b) { return a.value < b.value; }
         public static bool operator >(BigInteger a, BigInteger b) { return a.value > b.value; }
         public static bool operator <=(BigInteger a, BigInteger b) { return a.value <= b.value; }
         public static bool operator >=(BigInteger a, BigInteger b) { return a.value >= b.value; }
 
-        public int CompareTo(object obj) { return value.CompareTo(((BigInteger)obj).value); }
-        public override bool Equals(object o) { return o is BigInteger b && b.value == value; }
-        public override int GetHashCode() { return value.GetHashCode(); }
-
-        public long LongValue() { return (long)value; }
-        public int IntValue() { return (int)value; }
-
         /// <summary>Plain base-10 digits.</summary>
         public override string ToString() { return value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
-
-        public string ToString(int radix)
-        {
-            if (radix == 10) return ToString();
-            System.Numerics.BigInteger v = System.Numerics.BigInteger.Abs(value);
-            if (v.IsZero) return "0";
-            string s = "";
-            while (!v.IsZero)
-            {
-                s = Digits[(int)(v % radix)] + s;
-                v /= radix;
-            }
-            return value.Sign < 0 ? "-" + s : s;
-        }
     }
 }

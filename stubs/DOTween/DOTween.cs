@@ -10,7 +10,7 @@ namespace DG.Tweening
     /// <summary>Runs the live tweens once per frame, after the scripts' Update.</summary>
     public static class DOTween
     {
-        static readonly List<Tween> tweens = new List<Tween>();
+        static readonly List<Sequence> tweens = new List<Sequence>();
         static bool hooked;
 
         public static Sequence Sequence()
@@ -25,15 +25,15 @@ namespace DG.Tweening
             return s;
         }
 
-        /// <summary>Kills the tweens with this id (complete: run what is left first); returns how many.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        /// <summary>Kills the tweens with this id; returns how many.</summary>
+        public static int Kill(object targetOrId)
         {
             int n = 0;
-            foreach (Tween t in tweens.ToArray())
+            foreach (Sequence t in tweens.ToArray())
             {
                 if (t.active && Equals(t.id, targetOrId))
                 {
-                    t.Kill(complete);
+                    t.active = false;
                     n++;
                 }
             }
@@ -42,7 +42,7 @@ namespace DG.Tweening
 
         static void Update()
         {
-            foreach (Tween t in tweens.ToArray())
+            foreach (Sequence t in tweens.ToArray())
             {
                 if (t.active) t.Advance(Time.deltaTime);
             }
@@ -50,25 +50,11 @@ namespace DG.Tweening
         }
     }
 
-    public abstract class Tween
+    /// <summary>Steps laid out in time; a callback runs when the elapsed time reaches its position.</summary>
+    public class Sequence
     {
         internal object id;
         internal bool active = true;
-        internal TweenCallback onComplete;
-
-        internal abstract void Advance(float dt);
-
-        public void Kill(bool complete = false)
-        {
-            if (!active) return;
-            if (complete) Advance(float.MaxValue);
-            active = false;
-        }
-    }
-
-    /// <summary>Steps laid out in time; a callback runs when the elapsed time reaches its position.</summary>
-    public sealed class Sequence : Tween
-    {
         readonly List<KeyValuePair<float, TweenCallback>> callbacks = new List<KeyValuePair<float, TweenCallback>>();
         float duration, elapsed;
         int next;
@@ -87,15 +73,9 @@ namespace DG.Tweening
             return this;
         }
 
-        public Sequence OnComplete(TweenCallback action)
+        internal void Advance(float dt)
         {
-            onComplete = action;
-            return this;
-        }
-
-        internal override void Advance(float dt)
-        {
-            elapsed = dt == float.MaxValue ? duration : elapsed + dt;
+            elapsed += dt;
             while (active && next < callbacks.Count && callbacks[next].Key <= elapsed + 1e-4f)
             {
                 callbacks[next++].Value?.Invoke();
@@ -103,14 +83,13 @@ namespace DG.Tweening
             if (active && next >= callbacks.Count && elapsed + 1e-4f >= duration)
             {
                 active = false;
-                onComplete?.Invoke();
             }
         }
     }
 
     public static class TweenSettingsExtensions
     {
-        public static T SetId<T>(this T t, object id) where T : Tween
+        public static T SetId<T>(this T t, object id) where T : Sequence
         {
             t.id = id;
             return t;

@@ -9,46 +9,37 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    /// <summary>What SendWebRequest returns; a coroutine can yield on it until the answer or error arrives.</summary>
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
-
-    /// <summary>One HTTP request; timeout in seconds (0: none). No answer within timeout is a network error.</summary>
-    public class UnityWebRequest : IDisposable
+    /// <summary>One GET request; timeout in seconds (0: none). No answer within timeout is a network error.</summary>
+    public class UnityWebRequest
     {
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true }) { Timeout = Timeout.InfiniteTimeSpan };
 
+        readonly string url;
+        long responseCode;
         Dictionary<string, string> headers;
 
-        public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
-        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
-        public string url { get; set; }
-        public string method { get; set; } = "GET";
         public int timeout { get; set; }
-        public long responseCode { get; private set; }
-        public bool isDone { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get { return responseCode >= 400; } }
         public string error { get; private set; }
 
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        /// <summary>A coroutine can yield on the result until the answer or error arrives.</summary>
+        public AsyncOperation SendWebRequest()
         {
-            UnityWebRequestAsyncOperation op = new UnityWebRequestAsyncOperation { webRequest = this };
+            AsyncOperation op = new AsyncOperation();
             Task.Run(() => Send(op));
             return op;
         }
 
-        async Task Send(UnityWebRequestAsyncOperation op)
+        async Task Send(AsyncOperation op)
         {
             using (CancellationTokenSource cts = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource())
             {
                 try
                 {
-                    using (HttpRequestMessage req = new HttpRequestMessage(new HttpMethod(method), Target(url)))
+                    using (HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Get, Target(url)))
                     using (HttpResponseMessage res = await client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead, cts.Token))
                     {
                         Dictionary<string, string> h = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -70,7 +61,6 @@ namespace UnityEngine.Networking
                     error = "Cannot connect to destination host: " + e.Message;
                 }
             }
-            isDone = true;
             op.isDone = true;
         }
 
@@ -84,11 +74,5 @@ namespace UnityEngine.Networking
 
         /// <summary>Response headers, keys matched case-insensitively; null before an answer.</summary>
         public Dictionary<string, string> GetResponseHeaders() { return headers; }
-
-        public string GetResponseHeader(string name) { return headers != null && headers.TryGetValue(name, out string v) ? v : null; }
-
-        public void Abort() { }
-
-        public void Dispose() { }
     }
 }

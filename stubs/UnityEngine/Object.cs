@@ -36,30 +36,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Scene.Clone(original, null); }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Scene.Clone(original, parent); }
-
-        public static Object Instantiate(Object original) { return Scene.Clone(original, null); }
-
-        public static Object Instantiate(Object original, Transform parent) { return Scene.Clone(original, parent); }
-
         /// <summary>Destroys at once (Unity waits for the end of the frame).</summary>
         public static void Destroy(Object obj) { Scene.Destroy(obj); }
-
-        public static void Destroy(Object obj, float t) { Scene.Destroy(obj); }
-
-        public static void DestroyImmediate(Object obj) { Scene.Destroy(obj); }
-
-        public static void DontDestroyOnLoad(Object target) { }
-
-        /// <summary>First live component of type T on an active object; never adds one.</summary>
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (Component c in Scene.All)
-            {
-                if (c is T t && !c.destroyed && c.gameObject.activeInHierarchy) return t;
-            }
-            return null;
-        }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
@@ -80,8 +58,6 @@ namespace UnityEngine
         // A prefab asset: not in the scene, so it never runs Awake/Start/Update.
         internal bool isAsset;
         readonly Transform tf;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -144,8 +120,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type) { return components.FindAll(c => type.IsInstanceOfType(c)).ToArray(); }
-
         /// <summary>Components of type T here and below (only active objects unless includeInactive); never adds.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -181,36 +155,21 @@ namespace UnityEngine
         internal virtual void OnCreate() { }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public bool TryGetComponent<T>(out T component) { return go.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
     }
 
-    /// <summary>A component that can be enabled; OnEnable/OnDisable follow enabled and the object's activity.</summary>
+    /// <summary>A component that gets Awake once its object is active.</summary>
     public class Behaviour : Component
     {
-        bool enabledValue = true;
         internal bool awoken;
         internal bool started;
-        internal bool isOn;  // OnEnable sent and OnDisable not yet
 
-        public bool enabled
-        {
-            get { return enabledValue; }
-            set
-            {
-                if (value == enabledValue) return;
-                enabledValue = value;
-                Scene.Sync(this);
-            }
-        }
-
-        public bool isActiveAndEnabled { get { return enabledValue && !destroyed && go.activeInHierarchy; } }
+        public bool isActiveAndEnabled { get { return !destroyed && go.activeInHierarchy; } }
     }
 
-    /// <summary>Base of the game's scripts: messages Awake, OnEnable, Start, Update, OnDisable, OnDestroy, and coroutines.</summary>
+    /// <summary>Base of the game's scripts: messages Awake, Start, Update, and coroutines.</summary>
     public class MonoBehaviour : Behaviour
     {
         /// <summary>Runs the routine at once up to its first yield, then each frame (see PlayerLoop).</summary>
@@ -223,29 +182,16 @@ namespace UnityEngine
             }
             return PlayerLoop.Start(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopCoroutine(IEnumerator routine) { PlayerLoop.Stop(this, routine); }
-
-        public void StopAllCoroutines() { PlayerLoop.Stop(this, null); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
     /// <summary>Adding the component first adds these types when missing.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+        public Type m_Type0, m_Type1;
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 }

@@ -57,12 +57,12 @@ namespace UnityEngine
             return co;
         }
 
-        // routine null: every coroutine of the owner.
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
+        // Every coroutine of the owner.
+        internal static void Stop(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines)
             {
-                if (co.owner == (object)owner && (routine == null || co.stack.Contains(routine))) co.done = true;
+                if (co.owner == (object)owner) co.done = true;
             }
         }
     }
@@ -73,41 +73,26 @@ namespace UnityEngine
         static readonly Stopwatch clock = Stopwatch.StartNew();
 
         public static float deltaTime { get { return 1f / 60f; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
     }
 
-    /// <summary>Base of what a coroutine can wait on.</summary>
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     /// <summary>An operation that finishes later (isDone may be set from another thread).</summary>
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         volatile bool done;
         public bool isDone { get { return done; } internal set { done = value; } }
-        public float progress { get { return done ? 1f : 0f; } }
     }
 
     /// <summary>A running coroutine: a stack of nested routines and what the top one waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();

@@ -8,24 +8,18 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>Position in the tree: parent, ordered children, scale and position.</summary>
-    public class Transform : Component, IEnumerable
+    /// <summary>Position in the tree: parent, ordered children and scale.</summary>
+    public class Transform : Component
     {
         internal Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Vector3 localEulerAngles;
 
-        public Vector3 position { get { return parentValue == null ? localPosition : parentValue.position + localPosition; } set { localPosition = parentValue == null ? value : value - parentValue.position; } }
         public Transform parent { get { return parentValue; } set { SetParent(value); } }
-        public Transform root { get { return parentValue == null ? this : parentValue.root; } }
         public int childCount { get { return children.Count; } }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-
-        public void SetParent(Transform p, bool worldPositionStays)
+        public void SetParent(Transform p)
         {
             if (p == parentValue) return;
             Scene.ChangeActivity(this, () =>
@@ -52,32 +46,19 @@ namespace UnityEngine
                 if (next == null)
                 {
                     next = new GameObject(part).transform;
-                    next.SetParent(cur, false);
+                    next.SetParent(cur);
                 }
                 cur = next;
             }
             return cur;
         }
 
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if (parentValue == null) return;
-            List<Transform> list = parentValue.children;
-            list.Remove(this);
-            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
+            parentValue.children.Remove(this);
+            parentValue.children.Add(this);
         }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true;
-            return false;
-        }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
     /// <summary>Transform of a UI object; every transform here is one. rect is sizeDelta around the pivot.</summary>
@@ -87,8 +68,6 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
@@ -118,7 +97,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return go.transform;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                foreach (Type t in new[] { rc.m_Type0, rc.m_Type1 })
                 {
                     if (t != null && go.Find(t) == null && CanAdd(t)) Add(go, t);
                 }
@@ -158,7 +137,7 @@ namespace UnityEngine
                         if (fi.GetValue(c) != null || building.Contains(ft) || building.Count > 12) continue;
                         GameObject child = new GameObject(fi.Name);
                         if (fi.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0) child.isAsset = true;
-                        else child.transform.SetParent(c.transform, false);
+                        else child.transform.SetParent(c.transform);
                         fi.SetValue(c, ft == typeof(GameObject) ? (object)child : Add(child, ft));
                     }
                 }
@@ -190,7 +169,7 @@ namespace UnityEngine
             foreach (Transform ch in t.children.ToArray()) Subtree(ch, list);
         }
 
-        // Awake once the object is active; OnEnable/OnDisable when "active and enabled" changes.
+        // Awake once the object is active; an inactive object's coroutines stop.
         internal static void Sync(Behaviour b)
         {
             if (b.destroyed) return;
@@ -200,13 +179,7 @@ namespace UnityEngine
                 b.awoken = true;
                 Send(b, "Awake");
             }
-            bool on = b.awoken && b.enabled && b.go.activeInHierarchy && !b.destroyed;
-            if (on != b.isOn)
-            {
-                b.isOn = on;
-                Send(b, on ? "OnEnable" : "OnDisable");
-            }
-            if (!b.go.activeInHierarchy && b is MonoBehaviour m) PlayerLoop.Stop(m, null);
+            if (!b.go.activeInHierarchy && b is MonoBehaviour m) PlayerLoop.Stop(m);
         }
 
         internal static MethodInfo Message(Type type, string message)
@@ -276,7 +249,6 @@ namespace UnityEngine
                 n.go = d;
                 d.components.Add(n);
                 All.Add(n);
-                if (c is Behaviour b) ((Behaviour)n).enabled = b.enabled;
                 map[c] = n;
             }
             foreach (Transform ch in src.transform.children)
@@ -339,7 +311,6 @@ namespace UnityEngine
             else if (obj is Component c && !(c is Transform))
             {
                 c.go.components.Remove(c);
-                if (c is Behaviour b) b.enabled = false;
                 DestroyComponent(c);
             }
             else if (!(obj is Component))
@@ -350,8 +321,7 @@ namespace UnityEngine
 
         static void DestroyComponent(Component c)
         {
-            if (c is Behaviour b && b.awoken) Send(b, "OnDestroy");
-            if (c is MonoBehaviour m) PlayerLoop.Stop(m, null);
+            if (c is MonoBehaviour m) PlayerLoop.Stop(m);
             c.destroyed = true;
             All.Remove(c);
         }
