@@ -191,13 +191,17 @@ public class JobsCalendarTests
         Assert.Equal(1, Game.GameDataManager.HospitalLvl);
     }
 
-    // A woman doctor at retirement age whose low loyalty makes her retire at the next month end.
+    // A woman doctor aged into retirement; low loyalty makes her retire at the next month end.
     static PeopleInfo Retiree()
     {
         PeopleInfo peo = new PeopleInfo(PeoType.PeoType_doctor);
-        while (peo.Age < 55 || peo.Sex)
+        while (peo.Age < 54 || peo.Sex)
         {
             peo = new PeopleInfo(PeoType.PeoType_doctor);
+        }
+        while (peo.Age < 55)
+        {
+            peo.DailySettlement();
         }
         peo.AddLoyal(-200);
         Guke().ZhaoPinPeo(PeoType.PeoType_doctor, peo);
@@ -255,7 +259,7 @@ public class JobsCalendarTests
     }
 
     [Fact]
-    public void Job28_AssistantHiresTheRésumésOnDay30()
+    public void Job28_AssistantHiresTheResumesOnDay30()
     {
         Player p = Run();
         Game.GameDataManager.HospitalUpLvl();
