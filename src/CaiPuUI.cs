@@ -332,7 +332,7 @@ public class CanTeenUI : MonoBehaviour, IUIManager
             }
             else
             {
-                if (info.GetMaxProduceLvl() < info.GetProduceLvl())
+                if (info.GetMaxProduceLvl() <= info.GetProduceLvl())
                 {
                     //满级后隐藏升级按钮
                     upBtn.gameObject.SetActive(false);

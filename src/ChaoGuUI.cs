@@ -356,9 +356,8 @@ public class ChaoGuUI : MonoBehaviour, IUIManager
         
         //玩家持有的钱
         BigInteger playermoeny = Game.GameDataManager.HosptialMoney;
-        // Money is held as BigInteger but parsed to long here; an amount beyond the long range
-        // throws on parsing.
-        long playermoenylong = long.Parse(playermoeny.ToString());
+        // Money is held as BigInteger; an amount beyond the long range counts as long.MaxValue.
+        long playermoenylong = playermoeny < long.MaxValue ? long.Parse(playermoeny.ToString()) : long.MaxValue;
 
         //当前股票价格
         long cursellprice = curgupiaocellinfo.GetCurSellPrice();

@@ -104,6 +104,7 @@ public class NetWorkTime : MonoBehaviour
             yield return null;
             OnNetWorkTimeDelEvent(-1);
         }
+        req.Dispose();
     }
 
     /// <summary>

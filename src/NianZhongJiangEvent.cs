@@ -92,11 +92,12 @@ public class NianZhongJiangEvent : GameEvent
             return 1;
         }
 
-        // Any choice other than 0 declines the bonus. Loyalty is still adjusted with the current
-        // month count.
+        // Any choice other than 0 declines the bonus. No month is paid, so loyalty gains nothing
+        // and may drop.
         PopBoxInfo boxinfo2 = new PopBoxInfo(string.Empty);
         boxinfo2.title = string.Empty;
         boxinfo2.des = LgManager.GetLgById(197);
+        month = 0;
         NianZhongJiangResult();
 
         // The loss is peonum / 10, kept between 2 and 20 and passed as a negative value. For

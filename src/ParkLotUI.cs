@@ -144,6 +144,11 @@ public class ParkLotUI : MonoBehaviour, IUIManager
         HospitalInfo info = Game.GameDataManager.HospitalInfo();
         ParkLotInfo parklotinfo = info.parklotinfo;
         int nuplvltime = parklotinfo.UpLvlTime();
+        // No upgrade past the maximum level.
+        if (parklotinfo.IsArriveMaxLvl())
+        {
+            return;
+        }
         // Only one upgrade may run at a time; a new one is refused while the timer is above zero.
         if (0 < nuplvltime)
         {

@@ -518,13 +518,12 @@ public class PeopleListUI : MonoBehaviour, IUIManager
             }
             else if (curIndex == TitelType.TitelType_birthday)
             {
-                // These columns return a fixed non-zero value for every pair, so their order is
-                // not defined.
-                return t * 1;
+                // These columns show no value, so every pair compares equal.
+                return 0;
             }
             else if (curIndex == TitelType.TitelType_jianlitime)
             {
-                return t * 1;
+                return 0;
             }
             else if (curIndex == TitelType.TitelType_xingfudu)
             {

@@ -57,8 +57,8 @@ public class ProduceInfo : CellDataInfo
         return level;
     }
 
-    // CaiPuUI hides the upgrade button once the level is above this, so the last upgrade reaches
-    // 100; recipe 9 needs 90.
+    // CaiPuUI hides the upgrade button once the level reaches this, so the last upgrade reaches
+    // 99; recipe 9 needs 90.
     public int GetMaxProduceLvl()
     {
         return 99;

@@ -396,9 +396,9 @@ public class PlayAdsEvent : GameEvent
     {
         base.Update(day);
         BigInteger2.BigInteger allMoney = Game.GameDataManager.HosptialMoney;
-        // The balance is converted through text, so this throws if the value does not fit in a
-        // long.
-        long mon = long.Parse(allMoney.ToString());
+        // The balance is converted through text; a value beyond the long range counts as
+        // long.MaxValue and is clamped below.
+        long mon = allMoney < long.MaxValue ? long.Parse(allMoney.ToString()) : long.MaxValue;
         long mins = 1000000;
         long maxs = 100000000;
         // The balance is clamped to 1,000,000..100,000,000 before the reward range is worked out.

@@ -236,7 +236,7 @@ public class JobsCalendarTests
     }
 
     [Fact]
-    public void Job28_SpeedUpRewardAndAdBonus()
+    public void Job28_SpeedUpRewardAdBonusAndDeclinedYearEndBonus()
     {
         Player p = Run();
         HospitalInfo h = Game.GameDataManager.HospitalInfo();
@@ -256,6 +256,21 @@ public class JobsCalendarTests
         p.Wait(6.5f);
         Assert.InRange(Money() - money, 66666, 100000);
         Assert.False(Game.Instance.PopBox.IsShowIng());
+        // a declined year-end bonus raises no loyalty
+        List<PeopleInfo> staff = Hire(2, 1);
+        List<int> loyal = staff.ConvertAll(x => x.Loyal());
+        Game.GameDataManager.GameEventM.AddGameEvent(new NianZhongJiangEvent(Game.GameDataManager.Day));
+        Assert.Contains("一年辛苦了", NextBox(p));
+        Assert.Contains("没有发放年终奖", TestGame.Play(p, "press PopBox.BtnClickEvent 1"));
+        TestGame.Play(p, "press PopBox.BtnClickEvent 0");
+        for (int i = 0; i < staff.Count; i++)
+        {
+            Assert.True(staff[i].Loyal() <= loyal[i]);
+        }
+        // a balance beyond the long range is worked out as 100,000,000
+        Game.GameDataManager.AddMoney(long.MaxValue);
+        Game.GameDataManager.GameEventM.AddGameEvent(new PlayAdsEvent(Game.GameDataManager.Day));
+        Assert.Contains("( 6,666,666 ~ 10,000,000 )", NextBox(p));
     }
 
     [Fact]

@@ -64,6 +64,11 @@ public class JobsFacilitiesTests
         screen = TestGame.Play(p, "press ChaoGuUI.AddOwnSizeClick", "press PopBox.BtnClickEvent 0");
         Assert.Contains("chaoguui/playersizetext: 15/200", screen);
         Assert.Equal(1400000 - 15 * price, Money());
+        // a balance beyond the long range still opens the buy box, at half the free space
+        Game.GameDataManager.AddMoney(long.MaxValue);
+        screen = TestGame.Play(p, "cell ChaoGuUI/shichangList 0 0");
+        Assert.Contains("popBox/plane/numnode/Inputnum <92>", screen);
+        TestGame.Play(p, "press PopBox.BtnClickEvent 1");
 
         screen = TestGame.Play(p, "press ChaoGuUI.GuPiaoPriceCLick");
         Assert.Contains(open[0].GetName() + "走势", screen);
@@ -148,6 +153,14 @@ public class JobsFacilitiesTests
         screen = TestGame.Play(p, "cell CaiPuUI 1 1");
         Assert.Contains("鲁菜达到Lv.20后可解锁", screen);
         Assert.Equal(2, lu.UnLockCaiPuIndex);
+
+        // at the top level the upgrade button is gone
+        doc.LoadXml("<produceinfo type=\"0\" isopen=\"1\" lvl=\"99\" upgradetime=\"0\" caipuindex=\"2\" />");
+        lu.Open(doc.DocumentElement);
+        TestGame.Play(p, "press CaiPuUI.BackClick", "press CanTeenUI.BackClick", "press MoreFunUI.CanTeenClick");
+        List<ScroViewCell> cells = new List<ScroViewCell>();
+        Game.Instance.CanTeenUI.GetComponentsInChildren<ScroViewList>()[0].GetCellList(cells);
+        Assert.False(cells.Find(c => c.IsUse && c.CellData == lu).transform.Find("upgrade").gameObject.activeSelf);
 
         TestGame.Play(p, "press CaiPuUI.BackClick", "press CanTeenUI.BackClick", "press MoreFunUI.BackClick", "press FuncUI.RunClick", "frames 100");
         Assert.True(0 < canteen.MonthShouRu);

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 namespace UnityEngine.Networking
 {
     /// <summary>One GET request; timeout in seconds (0: none). No answer within timeout is a network error.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true }) { Timeout = Timeout.InfiniteTimeSpan };
 
@@ -74,5 +74,8 @@ namespace UnityEngine.Networking
 
         /// <summary>Response headers, keys matched case-insensitively; null before an answer.</summary>
         public Dictionary<string, string> GetResponseHeaders() { return headers; }
+
+        /// <summary>Nothing native is held here: the HTTP objects are released when the answer arrives.</summary>
+        public void Dispose() { }
     }
 }
