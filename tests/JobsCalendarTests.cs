@@ -158,11 +158,8 @@ public class JobsCalendarTests
             }
             // speed-up reward taken directly, retirement refused, an ad closed
             int button = des.StartsWith("赠送您") || des.Contains("退休") ? 1 : des.Contains("观看广告") ? -1 : 0;
+            // a box shown next (a result, or the next event of the day) is read in the next round
             TestGame.Play(p, "press PopBox.BtnClickEvent " + button);
-            if (Game.Instance.PopBox.IsShowIng() && !des.StartsWith("赠送您"))
-            {
-                TestGame.Play(p, "press PopBox.BtnClickEvent 0");
-            }
         }
         Assert.Equal(12, seen.FindAll(x => x.EndsWith(" bill")).Count);
         Assert.Contains(seen, x => x.StartsWith("5月") && x.Contains("护士职称考试结束"));
@@ -250,7 +247,9 @@ public class JobsCalendarTests
         // the reward is worked out on at least 1,000,000
         Game.GameDataManager.DeductMoney(Money() - 500000, false);
         Game.GameDataManager.GameEventM.AddGameEvent(new PlayAdsEvent(Game.GameDataManager.Day));
-        Assert.Contains("观看广告即可领取。\n( 66,666 ~ 100,000 )", NextBox(p));
+        // the ad's text is drawn from event texts 5-12
+        string s = NextBox(p);
+        Assert.Contains(new[] { 5, 6, 7, 8, 9, 10, 11, 12 }, i => s.Contains("popBox/plane/des: " + LgManager.GetEventDes(i) + "\n( 66,666 ~ 100,000 )"));
         long money = Money();
         TestGame.Play(p, "press PopBox.BtnClickEvent 0");
         p.Wait(6.5f);
