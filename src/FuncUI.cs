@@ -290,7 +290,7 @@ public class FuncUI : MonoBehaviour, IUIManager
             }
             else
             {
-                BigInteger tempmoney = (BigInteger)0;
+                BigInteger tempmoney = 0;
                 int tempint = 0;
                 info.PeiXunCost(PeoType.PeoType_doctor, ref tempmoney, ref tempint);
 
@@ -305,7 +305,7 @@ public class FuncUI : MonoBehaviour, IUIManager
             }
             else
             {
-                BigInteger tempmoney = (BigInteger)0;
+                BigInteger tempmoney = 0;
                 int tempint = 0;
                 info.PeiXunCost(PeoType.PeoType_nurse, ref tempmoney, ref tempint);
 
@@ -318,26 +318,26 @@ public class FuncUI : MonoBehaviour, IUIManager
         Text text2 = cell.transform.Find("text2").GetComponent<Text>();
 
         //0 
-        string str0 = LgManager.GetKeyValue(276, info.GetName());
+        string nameStr = LgManager.GetKeyValue(276, info.GetName());
         //1
-        string str1 = LgManager.GetKeyValue(277, LgManager.GetLvlStr(info.GetShowLvl()));
+        string lvlStr = LgManager.GetKeyValue(277, LgManager.GetLvlStr(info.GetShowLvl()));
         //2
-        string str2 = LgManager.GetKeyValue(278, info.GetDoctorSize());
+        string doctorSizeStr = LgManager.GetKeyValue(278, info.GetDoctorSize());
         //3 
-        string str3 = LgManager.GetKeyValue(280, info.GetDoctorFmdStr());
+        string doctorFmdStr = LgManager.GetKeyValue(280, info.GetDoctorFmdStr());
         //4
-        string str4 = LgManager.GetKeyValue(279, info.GetNurseSize());
-        string str5 = LgManager.GetKeyValue(280, info.GetNurseFmdStr());
+        string nurseSizeStr = LgManager.GetKeyValue(279, info.GetNurseSize());
+        string nurseFmdStr = LgManager.GetKeyValue(280, info.GetNurseFmdStr());
 
 
         BigInteger tempXinZi = info.GetTotalXinZi();
 
-        string str7 = LgManager.GetKeyValue(432, info.GetJieZhenPeoNum().ToString());
+        string jieZhenStr = LgManager.GetKeyValue(432, info.GetJieZhenPeoNum().ToString());
 
         // text2 starts with two blank lines so the two staff-stat strings line up with the doctor
         // and nurse count rows of text1.
-        text1.text = string.Format("{0}\n{1}\n{2}\n{3}\n{4}", str0, str1, str2, str4, str7);
-        text2.text = string.Format("\n\n{0}\n{1}\n", str3, str5);
+        text1.text = string.Format("{0}\n{1}\n{2}\n{3}\n{4}", nameStr, lvlStr, doctorSizeStr, nurseSizeStr, jieZhenStr);
+        text2.text = string.Format("\n\n{0}\n{1}\n", doctorFmdStr, nurseFmdStr);
 
         int day = Game.GameDataManager.GetTimeInfo().day;
 
@@ -354,11 +354,10 @@ public class FuncUI : MonoBehaviour, IUIManager
         // 0, 1, 2.
         for (int index = 0; index < datalist.Count; index++)
         {
-            float tempfolate = datalist[index];
             Vector2 point;
             point = new Vector2();
             point.x = index;
-            point.y = tempfolate;
+            point.y = datalist[index];
 
             showlist[index] = point;
         }
@@ -694,7 +693,7 @@ public class FuncUI : MonoBehaviour, IUIManager
         }
         else
         {
-            BigInteger needmoney = (BigInteger)0;
+            BigInteger needmoney = 0;
             int totalcount = 0;
             int usecount = 0;
             // Type 0 only calculates cost and counts for the message and changes no state.
@@ -724,7 +723,7 @@ public class FuncUI : MonoBehaviour, IUIManager
     {
         if (type == 0)
         {//确定
-            BigInteger needmoney = (BigInteger)0;
+            BigInteger needmoney = 0;
             int totalcount = 0;
             int usecount = 0;
             return YiJianPeiXunEvent(1, ref needmoney, ref totalcount, ref usecount);
@@ -742,7 +741,7 @@ public class FuncUI : MonoBehaviour, IUIManager
         Game.GameDataManager.HospitalInfo().GetKeShiList(tempkeshi);
 
         //只取开启了的科室
-        List<KeShiCellInfo> opensikeshilist = new List<KeShiCellInfo>();
+        List<KeShiCellInfo> openKeShiList = new List<KeShiCellInfo>();
 
         // Stops at the first locked department with no sort, so it assumes GetKeShiList returns
         // open departments first.
@@ -753,18 +752,18 @@ public class FuncUI : MonoBehaviour, IUIManager
             {
                 break;
             }
-            opensikeshilist.Add(tempinfo);
+            openKeShiList.Add(tempinfo);
         }
 
         BigInteger temppeixunneedmoney = 0;//需要花费的
 
         // Two staff types per open department, e.g. 3 open departments give a maximum of 6.
-        int totalpeixun = opensikeshilist.Count * 2;//可培训的最多总人数
+        int totalpeixun = openKeShiList.Count * 2;//可培训的最多总人数
         int canuesnum = 0;
         //需要花多少栏
-        for (int index = 0; index < opensikeshilist.Count; index++)
+        for (int index = 0; index < openKeShiList.Count; index++)
         {
-            KeShiCellInfo tempinfo = opensikeshilist[index];
+            KeShiCellInfo tempinfo = openKeShiList[index];
 
             BigInteger peixunmoney1 = 0;
             int peixuntime1 = 0;
@@ -807,9 +806,9 @@ public class FuncUI : MonoBehaviour, IUIManager
                 // One use is spent per confirm, however many staff actually start training.
                 Game.GameDataManager.HospitalInfo().UsePeiXunCount();
 
-                for (int index = 0; index < opensikeshilist.Count; index++)
+                for (int index = 0; index < openKeShiList.Count; index++)
                 {
-                    KeShiCellInfo tempinfo = opensikeshilist[index];
+                    KeShiCellInfo tempinfo = openKeShiList[index];
 
 
                     BigInteger peixunmoney1 = 0;

@@ -347,7 +347,7 @@ public class KeShiCellInfo : CellDataInfo
         {
             return;
         }
-        int num = 0;
+        int leaveCount = 0;
         // At most 1 + 20% of the list can leave per call. For example, 10 staff gives a cap of 3.
         int maxleave = 1+ (int)(targetlist.Count * 0.20f);
         // The loop walks backwards so that RemoveAt does not skip the next element.
@@ -370,8 +370,8 @@ public class KeShiCellInfo : CellDataInfo
                 peo.KeSHiType = KeShi;
                 leaveList.Add(peo);
                 targetlist.RemoveAt(i);
-                ++num;
-                if (maxleave <= num)
+                ++leaveCount;
+                if (maxleave <= leaveCount)
                 {
                     break;
                 }
@@ -556,8 +556,8 @@ public class KeShiCellInfo : CellDataInfo
     /// <param name="infoarr"></param>
     public void GetNurseDetailNum(int[] infoarr)
     {
-        int maxdoctorLvl = GlobaleData.MaxNurseLvl();
-        for (int i = 0; i < maxdoctorLvl; ++i)
+        int maxNurseLvl = GlobaleData.MaxNurseLvl();
+        for (int i = 0; i < maxNurseLvl; ++i)
         {
             infoarr[i] = 0;
         }
@@ -581,15 +581,15 @@ public class KeShiCellInfo : CellDataInfo
 
     private string Fmdstr(float f)
     {
-        int a = (int)f;
-        string str = string.Format("{0}%", a);
+        int percent = (int)f;
+        string str = string.Format("{0}%", percent);
         // A value that truncates to 0% is shown in red, and so is a value above 100%, which means
         // overloaded.
-        if (a == 0)
+        if (percent == 0)
         {
             str = string.Format("<color=red>{0}%</color>", 0);
         }
-        else if (100 < a)
+        else if (100 < percent)
         {
             str = string.Format("<color=red>{0}%</color>", f.ToString("f2"));
         }
@@ -637,12 +637,12 @@ public class KeShiCellInfo : CellDataInfo
 
     public float GetDoctorFmd()
     {
-        float totalJiezhen = 0;
-        float needV = 0;
-        float needV2 = 0;
-        GetNeedAbility(ref needV, ref needV2);
+        float needAbility = 0;
+        float doctorNeed = 0;
+        float nurseNeed = 0;
+        GetNeedAbility(ref doctorNeed, ref nurseNeed);
 
-        totalJiezhen = needV;
+        needAbility = doctorNeed;
         float totalABility = 0;
         for (int i = 0; i < doctorList.Count; ++i)
         {
@@ -659,7 +659,7 @@ public class KeShiCellInfo : CellDataInfo
         // This is a load ratio: needed ability divided by staff ability, where each rank adds 5.
         // Below 1 means overstaffed, above 1 means overloaded. A total that truncates to zero
         // returns 0, which avoids dividing by zero.
-        return totalJiezhen/totalABility;
+        return needAbility/totalABility;
     }
 
     public int GetDoctorSize()
@@ -677,12 +677,12 @@ public class KeShiCellInfo : CellDataInfo
 
     public float GetNurseFmd()
     {
-        float totalJiezhen = 0;
-        float needV = 0;
-        float needV2 = 0;
-        GetNeedAbility(ref needV, ref needV2);
+        float needAbility = 0;
+        float doctorNeed = 0;
+        float nurseNeed = 0;
+        GetNeedAbility(ref doctorNeed, ref nurseNeed);
 
-        totalJiezhen = needV2;
+        needAbility = nurseNeed;
         float totalABility = 0;
         for (int i = 0; i < nurseList.Count; ++i)
         {
@@ -698,7 +698,7 @@ public class KeShiCellInfo : CellDataInfo
             return 0;
         }
 
-        return totalJiezhen / totalABility;
+        return needAbility / totalABility;
     }
 
     public int GetNurseSize()
@@ -803,18 +803,18 @@ public class KeShiCellInfo : CellDataInfo
         float rate = GetFinalJieDaiFactor();
         int jieZhenPeoNum = (int)(yujiYeji * rate);
         int perPeoCost = GetPerPersonCost(GetShowLvl());
-        long a = (jieZhenPeoNum * perPeoCost);
+        long income = (jieZhenPeoNum * perPeoCost);
         TodayPeo = yujiYeji;
 
         monthJiezhenpeonum.ChangeValue(jieZhenPeoNum);
-        monthIncome.ChangeValue(a);
+        monthIncome.ChangeValue(income);
 
         int index = Game.GameDataManager.GetTimeInfo().day;
         // The day of the month is 1-based, so day 1 writes slot 0; the array holds 30 slots, so a
         // day above 30 throws. The rate is capped at 100 even though the factor itself can exceed
         // 1.
         jiezhenRate[index - 1] = (int)(100 * Mathf.Min(1f, rate));
-        return a;
+        return income;
     }
 
     /// <summary>
@@ -842,9 +842,8 @@ public class KeShiCellInfo : CellDataInfo
         pretigeAddValue = Mathf.Min(10000, pretigeAddValue);
         // hsptalArr has 13 entries, so the hospital level must stay in 0..12. With level 0,
         // department level 0 and prestige 0, this gives 100 patients before any promotion bonus.
-        int adding = (int)( hsptalArr[hsptalLvl] * (1 + accPer) + pretigeAddValue);
+        int baseAdding = (int)( hsptalArr[hsptalLvl] * (1 + accPer) + pretigeAddValue);
 
-        int baseAdding = adding;
         if (isBaseValue)
         {
 
@@ -852,11 +851,11 @@ public class KeShiCellInfo : CellDataInfo
         else
         {
             float p = Game.GameDataManager.XuanChuanM.GetXuanChuanBuffRate();
-            int xuanxuanadding = (int)(baseAdding * p);
-            if (0 < xuanxuanadding)
+            int xuanchuanAdding = (int)(baseAdding * p);
+            if (0 < xuanchuanAdding)
             {
-                UnityEngine.Debug.Log("宣传 增加的人口 ：" + xuanxuanadding);
-                baseAdding += xuanxuanadding;
+                UnityEngine.Debug.Log("宣传 增加的人口 ：" + xuanchuanAdding);
+                baseAdding += xuanchuanAdding;
             }
         }
         
@@ -970,23 +969,23 @@ public class KeShiCellInfo : CellDataInfo
         }
         string nursesave = string.Format("<nurse>\n{0}</nurse>", nursesb.ToString());
 
-        string save2 = string.Empty;
+        string doctorZhaoPinSave = string.Empty;
         // Only recruitment pools that hold data are written. Open then leaves an empty pool
         // unchanged.
         if (putongzhaopin_doctor.IsHaveData())
         {
-            save2 = putongzhaopin_doctor.Save();
+            doctorZhaoPinSave = putongzhaopin_doctor.Save();
         }
-        string save3 = string.Empty;
+        string nurseZhaoPinSave = string.Empty;
         if (putongzhaopin_nurse.IsHaveData())
         {
-            save3 = putongzhaopin_nurse.Save();
+            nurseZhaoPinSave = putongzhaopin_nurse.Save();
         }
-        string info2 = string.Format("<zhaopinlist>\n{0}\n{1}\n</zhaopinlist>", save2, save3);
+        string zhaopinSave = string.Format("<zhaopinlist>\n{0}\n{1}\n</zhaopinlist>", doctorZhaoPinSave, nurseZhaoPinSave);
        
 
         string info = string.Format("{0}\n{1}\n{2}\n{3}",
-            jzSTR, docsave, nursesave, info2);
+            jzSTR, docsave, nursesave, zhaopinSave);
 
         string allinfo = string.Format("<keshiinfo {0}>\n{1}\n</keshiinfo>", str, info);
         return allinfo;

@@ -130,11 +130,11 @@ public class KeShiDetailUI : MonoBehaviour, IUIManager
         // Lines 331 and 329 nest: the cost is first wrapped as money text, then labelled.
         string weihucoststr = string.Format(LgManager.GetLgById(331), GlobaleData.MoneySplit(keshiinfo.GetWeiHuCost().ToString()));
         string weihucoststr1 = LgManager.GetKeyValue(329, weihucoststr);
-        string totalPcost = LgManager.GetKeyValue(330, keshiinfo.GetTotalPeoSize());
+        string totalPeoStr = LgManager.GetKeyValue(330, keshiinfo.GetTotalPeoSize());
         string totalxinzicost = string.Format(LgManager.GetLgById(331), GlobaleData.MoneySplit(keshiinfo.GetTotalXinZi().ToString()));
-        string weibostr1 = LgManager.GetKeyValue(281, totalxinzicost);
+        string totalxinzistr = LgManager.GetKeyValue(281, totalxinzicost);
         // Four lines in a fixed order: level, upkeep, head count, total wages.
-        keshiText.text = string.Format("{0}\n{1}\n{2}\n{3}", showlvlstr, weihucoststr1, totalPcost, weibostr1);
+        keshiText.text = string.Format("{0}\n{1}\n{2}\n{3}", showlvlstr, weihucoststr1, totalPeoStr, totalxinzistr);
         //科室升级
         Text upgradetitle = keshiUplvlBtn.transform.Find("Text").GetComponent<Text>();
         Text upgradenum = keshiUplvlBtn.transform.Find("num").GetComponent<Text>();
@@ -404,13 +404,13 @@ public class KeShiDetailUI : MonoBehaviour, IUIManager
     public void PeiXun(PeoType type, bool istips)
     {
         // The staff count defaults to doctors and is replaced only for nurses.
-        int totalpeotrue = keshiinfo.GetDoctorSize();
+        int totalpeo = keshiinfo.GetDoctorSize();
         if (type == PeoType.PeoType_nurse)
         {
-            totalpeotrue = keshiinfo.GetNurseSize();
+            totalpeo = keshiinfo.GetNurseSize();
         }
         // Training an empty team is refused before any cost is looked up.
-        if (totalpeotrue == 0)
+        if (totalpeo == 0)
         {
             Game.Instance.LogTextUI.Show(LgManager.GetLgById(369), LogType.LogType_error);
             return;
@@ -434,7 +434,7 @@ public class KeShiDetailUI : MonoBehaviour, IUIManager
             info.isShowMoney = true;
             info.isShowClose = false;
             info.IsShowNumBtn = false;
-            info.des = string.Format(LgManager.GetLgById(367), keshiinfo.GetName(), totalpeotrue, LgManager.GetPeoTypeStr(type), time, GlobaleData.MoneySplit(money));
+            info.des = string.Format(LgManager.GetLgById(367), keshiinfo.GetName(), totalpeo, LgManager.GetPeoTypeStr(type), time, GlobaleData.MoneySplit(money));
             info.onClickEvent = PeiXunBoxClick;
             Game.Instance.PopBox.Show(info, 0);
         }
@@ -545,17 +545,17 @@ public class KeShiDetailUI : MonoBehaviour, IUIManager
         string des = string.Empty;
         ZhaoPinInfo info = curzhaopininfo;
         int temptime = 0;
-        long timelong = 0;
-        GetZhaoPinCost(num, ref temptime, ref timelong);
+        long money = 0;
+        GetZhaoPinCost(num, ref temptime, ref money);
         // For a staff-type recruit the staff type is named; otherwise info.GetName() fills both
         // name slots in text 57.
         if (info.ZhaoPinType == ZhaoPinType.ZhaoPinType_PeoType)
         {
-            des = string.Format(LgManager.GetLgById(56), LgManager.GetPeoTypeStr(curzhaopininfo.ZhaoPinPeoType), temptime, GlobaleData.MoneySplit(timelong));
+            des = string.Format(LgManager.GetLgById(56), LgManager.GetPeoTypeStr(curzhaopininfo.ZhaoPinPeoType), temptime, GlobaleData.MoneySplit(money));
         }
         else
         {
-            des = string.Format(LgManager.GetLgById(57), info.GetName(), temptime, info.GetName(), GlobaleData.MoneySplit(timelong));
+            des = string.Format(LgManager.GetLgById(57), info.GetName(), temptime, info.GetName(), GlobaleData.MoneySplit(money));
         }
         return des;
     }
@@ -585,9 +585,9 @@ public class KeShiDetailUI : MonoBehaviour, IUIManager
             ZhaoPinInfo info = curzhaopininfo;
             int curnum = 1;
             int temptime = 0;
-            long timelong = 0;
-            GetZhaoPinCost(curnum, ref temptime, ref timelong);
-            if (Game.GameDataManager.DeductMoney(timelong, true))
+            long money = 0;
+            GetZhaoPinCost(curnum, ref temptime, ref money);
+            if (Game.GameDataManager.DeductMoney(money, true))
             {
                 // 474 confirms a doctor recruit and 475 a nurse recruit.
                 int keyid = curzhaopininfo.ZhaoPinPeoType == PeoType.PeoType_doctor ? 474 : 475;
@@ -718,10 +718,9 @@ public class KeShiDetailUI : MonoBehaviour, IUIManager
     /// </summary>
     private static void UpdateZhaoPinBtn(KeShiCellInfo tempkeshi, Transform rootnode, PeoType type)
     {
-        Transform node = rootnode;
         // Expects child "btnlist1/zhaoping0" holding a "num" Text; Find returns null if the
         // hierarchy changes.
-        Transform listnode = node.Find("btnlist1");
+        Transform listnode = rootnode.Find("btnlist1");
         Transform btn = listnode.Find("zhaoping0");
         UpdateZPBtn(tempkeshi, btn, type);
     }
@@ -731,8 +730,7 @@ public class KeShiDetailUI : MonoBehaviour, IUIManager
     /// <param name="btnnode"></param>
     public static void UpdateZPBtn(KeShiCellInfo tempkeshi, Transform btnnode, PeoType type)
     {
-        Transform btn = btnnode;
-        Text btnnum = btn.transform.Find("num").GetComponent<Text>();
+        Text btnnum = btnnode.transform.Find("num").GetComponent<Text>();
         ZhaoPinInfo info = GetZhaoPinInfo(tempkeshi, type);
         int curpeocount = info.GetCurPeopleCount();
         // Shown as current/maximum, e.g. 3 of 5.
@@ -796,8 +794,8 @@ public class KeShiDetailUI : MonoBehaviour, IUIManager
         }
         // Shows the number of recruited candidates waiting as resumes, taken from the recruit
         // info.
-        Transform peixunbtn = node.Find("jianli");
-        Text btnnum = peixunbtn.transform.Find("num").GetComponent<Text>();
+        Transform jianlibtn = node.Find("jianli");
+        Text btnnum = jianlibtn.transform.Find("num").GetComponent<Text>();
         ZhaoPinInfo info = GetZhaoPinInfo(keshiinfo, type);
         int totalpeocount = info.GetCurPeopleCount();
         btnnum.text = string.Format("x{0}", totalpeocount);

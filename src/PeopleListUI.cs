@@ -17,8 +17,8 @@ public class PeopleListUI : MonoBehaviour, IUIManager
 
     Button[] listTitles;
 
-    TitelType curIndex = TitelType.TitelType_name;
-    bool titlestate = false;
+    TitelType curSortType = TitelType.TitelType_name;
+    bool isDescending = false;
     RectTransform titlesRectT;
 
     TitelType GetCurCLickType(int index)
@@ -96,22 +96,22 @@ public class PeopleListUI : MonoBehaviour, IUIManager
     public void SexAgeTitleCick(int type)
     {
         // Type 0 sorts by sex and any other value sorts by age.
-        TitleClick_Common((TitelType)(type == 0 ? TitelType.TitelType_sex : TitelType.TitelType_age));
+        TitleClick_Common(type == 0 ? TitelType.TitelType_sex : TitelType.TitelType_age);
     }
 
     void TitleClick_Common(TitelType newtitle)
     {
         // Clicking a new column always starts ascending, and clicking the same column again flips
         // the direction.
-        if (newtitle != curIndex)
+        if (newtitle != curSortType)
         {
-            titlestate = false;
+            isDescending = false;
         }
         else
         {
-            titlestate = !titlestate;
+            isDescending = !isDescending;
         }
-        curIndex = newtitle;
+        curSortType = newtitle;
         // The sort has to run before DirUpdate so that the refreshed cells show the new order;
         // true resets the scroll view.
         SortList();
@@ -476,68 +476,67 @@ public class PeopleListUI : MonoBehaviour, IUIManager
         commonListUIInfo.cellDataInfoList.Sort((CellDataInfo x,CellDataInfo y)=>{
             PeopleInfo xinfo = (PeopleInfo)x;
             PeopleInfo yinfo = (PeopleInfo)y;
-            bool state = titlestate;
             // t = -1 reverses the comparison for descending order, e.g. abilities 3, 7 ascending
             // become 7, 3.
-            int t = state ? -1 : 1;
-            if (curIndex == TitelType.TitelType_name)
+            int t = isDescending ? -1 : 1;
+            if (curSortType == TitelType.TitelType_name)
             {
                 return t * string.Compare(xinfo.GetName(), yinfo.GetName());
             }
-            else if (curIndex == TitelType.TitelType_zhiwei)
+            else if (curSortType == TitelType.TitelType_zhiwei)
             {
                 return t * xinfo.ZhiCheng.CompareTo(yinfo.ZhiCheng);
             }
-            else if (curIndex == TitelType.TitelType_ability)
+            else if (curSortType == TitelType.TitelType_ability)
             {
                 return t * xinfo.Ability.CompareTo(yinfo.Ability);
             }
-            else if (curIndex == TitelType.TitelType_age)
+            else if (curSortType == TitelType.TitelType_age)
             {
                 return t * xinfo.Age.CompareTo(yinfo.Age);
             }
-            else if (curIndex == TitelType.TitelType_wages)
+            else if (curSortType == TitelType.TitelType_wages)
             {
                 return t * xinfo.GetWages().CompareTo(yinfo.GetWages());
             }
-            else if (curIndex == TitelType.TitelType_xueli)
+            else if (curSortType == TitelType.TitelType_xueli)
             {
                 return t *  xinfo.XueLi.CompareTo(yinfo.XueLi);
             }
-            else if (curIndex == TitelType.TitelType_sex)
+            else if (curSortType == TitelType.TitelType_sex)
             {
                 return t * xinfo.Sex.CompareTo(yinfo.Sex);
             }
-            else if (curIndex == TitelType.TitelType_type)
+            else if (curSortType == TitelType.TitelType_type)
             {
                 return t * xinfo.PeoType.CompareTo(yinfo.PeoType);
             }
-            else if (curIndex == TitelType.TitelType_entrytime)
+            else if (curSortType == TitelType.TitelType_entrytime)
             {
                 return t * xinfo.EntryTime.CompareTo(yinfo.EntryTime);
             }
-            else if (curIndex == TitelType.TitelType_birthday)
+            else if (curSortType == TitelType.TitelType_birthday)
             {
                 // These columns show no value, so every pair compares equal.
                 return 0;
             }
-            else if (curIndex == TitelType.TitelType_jianlitime)
+            else if (curSortType == TitelType.TitelType_jianlitime)
             {
                 return 0;
             }
-            else if (curIndex == TitelType.TitelType_xingfudu)
+            else if (curSortType == TitelType.TitelType_xingfudu)
             {
                 return t * xinfo.Loyal().CompareTo(yinfo.Loyal());
             }
-            else if (curIndex == TitelType.TitelType_kaoshizhishu)
+            else if (curSortType == TitelType.TitelType_kaoshizhishu)
             {
                 return t * xinfo.KaoShiYu().CompareTo(yinfo.KaoShiYu());
             }
-            else if (curIndex == TitelType.TitelType_keshi)
+            else if (curSortType == TitelType.TitelType_keshi)
             {
                 return t * xinfo.KeSHiType.CompareTo(yinfo.KeSHiType);
             }
-            else if (curIndex == TitelType.TitelType_kaoshijieguo)
+            else if (curSortType == TitelType.TitelType_kaoshijieguo)
             {
                 return t * xinfo.IsKaoGuo.CompareTo(yinfo.IsKaoGuo);
             }
@@ -554,8 +553,8 @@ public class PeopleListUI : MonoBehaviour, IUIManager
     {
         // TitelType_count never matches a real column, so the click that follows always counts as
         // a new column and sorts ascending.
-        curIndex = TitelType.TitelType_count;
-        titlestate = false;
+        curSortType = TitelType.TitelType_count;
+        isDescending = false;
         // The default sort is on whatever column sits at index 1 of titleList, which needs at
         // least two titles.
         TitleClick(1);
@@ -571,8 +570,8 @@ public class PeopleListUI : MonoBehaviour, IUIManager
         int peonum = commonListUIInfo.cellDataInfoList.Count;
         // Takes the first count entries in the current sorted order, capped at the list size; they
         // are also added to willremoveList.
-        int removebook = Mathf.Min(count, peonum);
-        for (int i = 0; i < removebook;i++)
+        int removeCount = Mathf.Min(count, peonum);
+        for (int i = 0; i < removeCount;i++)
         {
             willremoveList.Add(commonListUIInfo.cellDataInfoList[i]);
         }
@@ -591,9 +590,9 @@ public class PeopleListUI : MonoBehaviour, IUIManager
     {
         titleText.text = commonListUIInfo.title;
         scroViewList.UpdateShow(commonListUIInfo.cellDataInfoList, isReset);
-        int numNum = commonListUIInfo.cellDataInfoList.Count;
-        nodataText.gameObject.SetActive(numNum == 0);
-        UpdatePeoNum(numNum);
+        int peoCount = commonListUIInfo.cellDataInfoList.Count;
+        nodataText.gameObject.SetActive(peoCount == 0);
+        UpdatePeoNum(peoCount);
     }
 
     public void BackClick()
@@ -643,7 +642,7 @@ public class PeopleListUI : MonoBehaviour, IUIManager
         }
 
         string sstr = string.Empty;
-        string namestr = GlobaleData.MoneySplit(needMoney);
+        string moneystr = GlobaleData.MoneySplit(needMoney);
         if (curSelPeo == 1)
         {
             sstr = string.Format(LgManager.GetLgById(351),selpeoinfolist[0].GetName()) ;
@@ -653,7 +652,7 @@ public class PeopleListUI : MonoBehaviour, IUIManager
             sstr = string.Format(LgManager.GetLgById(352), selpeoinfolist[0].GetName(), curSelPeo);
         }
         
-        info.des = string.Format(LgManager.GetLgById(353), sstr, namestr);
+        info.des = string.Format(LgManager.GetLgById(353), sstr, moneystr);
 
         info.btnTitle[0] = LgManager.GetLgById(59);
         info.btnTitle[1] = LgManager.GetLgById(60);
@@ -707,8 +706,7 @@ public class PeopleListUI : MonoBehaviour, IUIManager
                  needMoney += peoInfo.FireWages(ref testPrestige);
             }
         
-            bool state = Game.GameDataManager.DeductMoney(needMoney);
-            if (!state)
+            if (!Game.GameDataManager.DeductMoney(needMoney))
             {
                 return 1;
             }
