@@ -234,12 +234,12 @@ public class ChaoGuUI : MonoBehaviour, IUIManager
             long buyprice = info.GetBuyPrice();
             // The held entry is matched to the market by stock type. When that stock is not in the
             // market now, no price gap is shown and the "bishi" marker is turned on.
-            GuPiaoCellInfo playerguPiaoInfo = stockMarketInfo.GetCanUseShiChangGuPiaoInfo(info.GupiaoType);
+            GuPiaoCellInfo shichangGuPiaoInfo = stockMarketInfo.GetCanUseShiChangGuPiaoInfo(info.GupiaoType);
             string spacestr = string.Empty;
-            if (playerguPiaoInfo != null)
+            if (shichangGuPiaoInfo != null)
             {
-                long playerbuyprice = playerguPiaoInfo.GetCurSellPrice();
-                long juli = playerbuyprice - buyprice;
+                long shichangsellprice = shichangGuPiaoInfo.GetCurSellPrice();
+                long juli = shichangsellprice - buyprice;
                 if(0 < juli)
                 {
                     spacestr = string.Format("<color=#db0a0aff> (↑{0})</color>", GlobaleData.MoneySplit(juli));
@@ -251,7 +251,7 @@ public class ChaoGuUI : MonoBehaviour, IUIManager
             }
             pricetext.text = LgManager.GetKeyValue(LgManager.GetLgById(410), GlobaleData.MoneySplit(buyprice)) + spacestr;
             ownnumtext.text = LgManager.GetKeyValue(LgManager.GetLgById(411), info.GetShowNum().ToString());
-            tipObj.SetActive(playerguPiaoInfo == null);
+            tipObj.SetActive(shichangGuPiaoInfo == null);
         }
     }
     void GuPiaoClick(CellDataInfo dateInfo, int type, GuPiaoOpeType opetype)
@@ -291,10 +291,10 @@ public class ChaoGuUI : MonoBehaviour, IUIManager
             StockMarketInfo stockMarketInfo = hosptialinfo.stockMarketinfo;
 
             //市场中该股票信息
-            GuPiaoCellInfo playerguPiaoInfo = stockMarketInfo.GetCanUseShiChangGuPiaoInfo(curgupiaocellinfo.GupiaoType);
+            GuPiaoCellInfo shichangGuPiaoInfo = stockMarketInfo.GetCanUseShiChangGuPiaoInfo(curgupiaocellinfo.GupiaoType);
             // Selling needs the current market price of this stock; if it is not in the market,
             // the sale is refused before any box opens.
-            if (playerguPiaoInfo == null)
+            if (shichangGuPiaoInfo == null)
             {
                 Game.Instance.LogTextUI.Show(LgManager.GetLgById(422), LogType.LogType_error);
                 return;
@@ -431,12 +431,12 @@ public class ChaoGuUI : MonoBehaviour, IUIManager
         HospitalInfo hosptialinfo = Game.GameDataManager.HospitalInfo();
         StockMarketInfo stockMarketInfo = hosptialinfo.stockMarketinfo;
         //市场中该股票信息
-        GuPiaoCellInfo playerguPiaoInfo = stockMarketInfo.GetCanUseShiChangGuPiaoInfo(curgupiaocellinfo.GupiaoType);
+        GuPiaoCellInfo shichangGuPiaoInfo = stockMarketInfo.GetCanUseShiChangGuPiaoInfo(curgupiaocellinfo.GupiaoType);
 
         //卖出总钱数
-        BigInteger sumgupiao = num * playerguPiaoInfo.GetCurSellPrice();
+        BigInteger sumgupiao = num * shichangGuPiaoInfo.GetCurSellPrice();
         //获利/亏损
-        BigInteger sumjiaocha = num * (playerguPiaoInfo.GetCurSellPrice() - curgupiaocellinfo.GetBuyPrice());
+        BigInteger sumjiaocha = num * (shichangGuPiaoInfo.GetCurSellPrice() - curgupiaocellinfo.GetBuyPrice());
         string messagestr = string.Format(LgManager.GetLgById(413),
                                         curgupiaocellinfo.GetName(),
                                         GlobaleData.MoneySplit(sumgupiao.ToString()),
@@ -460,12 +460,10 @@ public class ChaoGuUI : MonoBehaviour, IUIManager
             HospitalInfo hosptialinfo = Game.GameDataManager.HospitalInfo();
             StockMarketInfo stockMarketInfo = hosptialinfo.stockMarketinfo;
             //市场中该股票信息
-            GuPiaoCellInfo playerguPiaoInfo = stockMarketInfo.GetCanUseShiChangGuPiaoInfo(curgupiaocellinfo.GupiaoType);
+            GuPiaoCellInfo shichangGuPiaoInfo = stockMarketInfo.GetCanUseShiChangGuPiaoInfo(curgupiaocellinfo.GupiaoType);
             
             //卖出总钱数
-            long sumgupiao = curnum * playerguPiaoInfo.GetCurSellPrice();
-            //获利/亏损
-            long sumjiaocha = curnum * (playerguPiaoInfo.GetCurSellPrice() - curgupiaocellinfo.GetBuyPrice());
+            long sumgupiao = curnum * shichangGuPiaoInfo.GetCurSellPrice();
 
             Game.GameDataManager.AddMoney(sumgupiao);
             stockMarketInfo.SellGuPiao(curnum, curgupiaocellinfo);

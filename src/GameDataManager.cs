@@ -491,14 +491,14 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 		for (int i = 0; i < keShiList.Count; i++) {
 			KeShiCellInfo cellinfo = (KeShiCellInfo)keShiList[i];
 			if (cellinfo.IsOpen) {
-				int t = 0;
-				int t1 = 0;
-				bool isZhao = cellinfo.AutoYingPin(ref t, ref t1);
+				int keshiTotalPeo = 0;
+				int keshiHegePeo = 0;
+				bool isZhao = cellinfo.AutoYingPin(ref keshiTotalPeo, ref keshiHegePeo);
 				if (isZhao) {
 					isPeoCome = true;
 				}
-				totalpeo += t;
-				hegepeo += t1;
+				totalpeo += keshiTotalPeo;
+				hegepeo += keshiHegePeo;
 			}
 		}
 		return isPeoCome;
@@ -614,7 +614,7 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 			var datas = new XmlDocument();
 			datas.XmlResolver = null;
 			datas.Load(path);
-			XmlNode xmlNode = (XmlNode)datas.SelectSingleNode("kakaku");
+			XmlNode xmlNode = datas.SelectSingleNode("kakaku");
 			// Day is taken from the root attribute, not from a child node.
 			Day = int.Parse(xmlNode.Attributes["gameday"].Value);
 			XmlNodeList nodes = datas.SelectSingleNode("kakaku").ChildNodes;
@@ -662,16 +662,16 @@ public class GameDataManager : MonoBehaviour, IGameManager {
 
 	public void SaveFile(int index) {
 		string path = GetFilePath(index);
-		string a = SaveFileHeader();
-		string b = hosptialInfo.Save();
-		string c = GameEventM.Save();
-		string d = ShechipinM.Save();
-		string e = XuanChuanM.Save();
-		string f = SaveFileTail();
+		string header = SaveFileHeader();
+		string hospital = hosptialInfo.Save();
+		string events = GameEventM.Save();
+		string shechipin = ShechipinM.Save();
+		string xuanchuan = XuanChuanM.Save();
+		string tail = SaveFileTail();
 		Debug.Log("filePath = " + path);
 		// The root element is opened in the header string and closed only here, so each Save()
 		// must return a complete, well-formed fragment or the whole slot fails to load.
-		string s = string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n</kakaku>", a, b, c, d, e, f);
+		string s = string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n</kakaku>", header, hospital, events, shechipin, xuanchuan, tail);
 		File.WriteAllText(path, s);
 	}
 

@@ -100,9 +100,9 @@ public class HospitalInfo
     /// </summary>
     public bool IsSign()
     {
-        int curmonth = Game.Instance.NetWorkTime.GetCurrentTime().Day;
+        int curday = Game.Instance.NetWorkTime.GetCurrentTime().Day;
 
-        if (this.signday == curmonth)
+        if (this.signday == curday)
         {
             return true;
         }
@@ -175,8 +175,7 @@ public class HospitalInfo
     /// </summary>
     public void AddPingJiRecord2(int lvl, int day)
     {
-        bool b = this.pingjiRocordList.ContainsKey(lvl);
-        if (!b)
+        if (!this.pingjiRocordList.ContainsKey(lvl))
         {
             this.pingjiRocordList.Add(lvl, day);
         }
@@ -277,7 +276,7 @@ public class HospitalInfo
     /// </summary>
     public void GetKeShiList(List<CellDataInfo> datalist)
     {
-        for (KeShiType tp = KeShiType.KeShiType_guke; (int)tp < 13; tp++)
+        for (KeShiType tp = KeShiType.KeShiType_guke; tp < KeShiType.KeShi_Count; tp++)
         {
             KeShiCellInfo Keshiinfo = null;
             
@@ -291,9 +290,9 @@ public class HospitalInfo
     }
     public FenYuanInfo GetFenYuanInfo(int goodid)
     {
-        FenYuanInfo Keshiinfo = null;
-        fenyuanList.TryGetValue(goodid, out Keshiinfo);
-        return Keshiinfo;
+        FenYuanInfo fenyuaninfo = null;
+        fenyuanList.TryGetValue(goodid, out fenyuaninfo);
+        return fenyuaninfo;
     }
     /// <summary>
     /// Lists one entry per owned island luxury item. Only items already in fenyuanList are marked
@@ -610,10 +609,10 @@ public class HospitalInfo
 
         pingjiRocordList.Clear();
         XmlNodeList pingjilist = dataelm.SelectSingleNode("pingjirecord").ChildNodes;
-        foreach (XmlElement puId in pingjilist)
+        foreach (XmlElement pingjiElm in pingjilist)
         {
-            int lvl = int.Parse(puId.GetAttribute("lvl"));
-            int day = int.Parse(puId.GetAttribute("day"));
+            int lvl = int.Parse(pingjiElm.GetAttribute("lvl"));
+            int day = int.Parse(pingjiElm.GetAttribute("day"));
             this.pingjiRocordList.Add(lvl, day);
         }
 
@@ -631,9 +630,6 @@ public class HospitalInfo
 
     private long GetPerMinuteProfit()
     {
-        int shlvl = this.level;
-
-
         int nday = Game.GameDataManager.GetTimeInfo().day;
         long totalpermy = 0;
 
@@ -641,7 +637,6 @@ public class HospitalInfo
         {
             if (i.IsOpen)
             {
-                var showlvl = i.GetShowLvl();
                 var incomeMonth = i.GetMonthInCome();
 
                 // Divides this month's income by the current day of the month. A day value of 0
@@ -683,10 +678,10 @@ public class HospitalInfo
             return;
         }
         //最多计算8个小时
-        int mins = 8 * 60 * 60;
+        int maxseconds = 8 * 60 * 60;
         // Offline profit counts at most 28800 seconds (8 hours). Whole minutes only: 7265 s gives
         // 121 minutes, so 121 * permin, and the leftover 5 seconds earn nothing.
-        s = Mathf.Min(mins, offlinetime);
+        s = Mathf.Min(maxseconds, offlinetime);
         this.offlineProfit.SetValue(permin * (s / 60));
     }
 

@@ -95,11 +95,11 @@ public class PayoffEvent:GameEvent
         HospitalInfo info = Game.GameDataManager.HospitalInfo();
         ParkLotInfo parklotinfo = info.parklotinfo;
         CanTeenInfo canteeninfo = info.canteeninfo;
-        long str_kqmoney = 0;
-        long str_parklot = parklotinfo.MonthShouRu;
-        long str_cateen = canteeninfo.MonthShouRu;
+        long kqmoney = 0;
+        long parklot = parklotinfo.MonthShouRu;
+        long cateen = canteeninfo.MonthShouRu;
         //子公司收益
-        long str_fenyuanmoney = 0;
+        long fenyuanmoney = 0;
         HospitalInfo hospital = Game.GameDataManager.HospitalInfo();
         List<CellDataInfo> glist =new List< CellDataInfo>();
         hospital.GetCanFenYuanList(glist);
@@ -109,23 +109,23 @@ public class PayoffEvent:GameEvent
             if (gongsi.IsOpen &&gongsi.IsXiuJianFinish())
             {
                 long profit = gongsi.GetMonthProfit();
-                str_fenyuanmoney += profit;
+                fenyuanmoney += profit;
                 // Branch profit is paid in straight away, before the player settles, and is also
                 // listed as income in the bill.
                 Game.GameDataManager.AddMoney(profit);
             }
         }
-        fenyuanlirun = str_fenyuanmoney;
+        fenyuanlirun = fenyuanmoney;
         //工资
-        long str_keshiBwages = 0;
-        long str_keshiSwages = 0;
+        long keshiBwages = 0;
+        long keshiSwages = 0;
         //维护
-        long str_parklotBwages = parklotinfo.GetWeiHuCost();
-        long str_cateenBwages = canteeninfo.GetWeiHuCost();
+        long parklotBwages = parklotinfo.GetWeiHuCost();
+        long cateenBwages = canteeninfo.GetWeiHuCost();
         //投资 
-        long str_taoziBwages = 0;
+        long taoziBwages = 0;
         //税收
-        long str_shuishou = 0;
+        long shuishou = 0;
         // Cleared first so an event reused from an earlier month does not keep last month's amount
         // due.
         needpaymoney.ResetValue();
@@ -137,42 +137,42 @@ public class PayoffEvent:GameEvent
             KeShiCellInfo kf = (KeShiCellInfo)clist[i];
             if (kf.IsOpen)
             {
-                str_kqmoney += kf.GetMonthInCome();
-                str_keshiBwages += kf.GetWeiHuCost();
-                str_keshiSwages += kf.GetTotalXinZi();
+                kqmoney += kf.GetMonthInCome();
+                keshiBwages += kf.GetWeiHuCost();
+                keshiSwages += kf.GetTotalXinZi();
             }
         }
-        long moneyin = str_kqmoney + str_parklot + str_cateen + str_fenyuanmoney;
-        long allout = str_keshiBwages + str_keshiSwages + str_parklotBwages + str_cateenBwages + str_taoziBwages;
+        long moneyin = kqmoney + parklot + cateen + fenyuanmoney;
+        long allout = keshiBwages + keshiSwages + parklotBwages + cateenBwages + taoziBwages;
         long money = moneyin - allout;
         // Tax applies only when net profit is above the limit and is a percentage of the whole net
         // profit. Example: net 1,000,000 at rate 10 gives 100,000 tax.
         if (GlobaleData.ShuiShouLimit() < money)
         {
-            str_shuishou = (long)(money / 100f * GlobaleData.ShuiShouRate());
-            allout += str_shuishou;
-            money -= str_shuishou;
+            shuishou = (long)(money / 100f * GlobaleData.ShuiShouRate());
+            allout += shuishou;
+            money -= shuishou;
         }
         // The amount due is only the total outgoings plus tax; income is not taken off it.
         needpaymoney.SetValue(allout);
         //收入
         List<PayCellInfo> incellinfolist =new List< PayCellInfo>();
-        PayCellInfo cell11 = new PayCellInfo(LgManager.GetLgById(392), GlobaleData.MoneySplit(str_kqmoney));
-        PayCellInfo cell12 = new PayCellInfo(LgManager.GetLgById(393), GlobaleData.MoneySplit(str_parklot));
-        PayCellInfo cell13 = new PayCellInfo(LgManager.GetLgById(394), GlobaleData.MoneySplit(str_cateen));
-        PayCellInfo cell14 = new PayCellInfo(LgManager.GetLgById(395), GlobaleData.MoneySplit(str_fenyuanmoney));
+        PayCellInfo cell11 = new PayCellInfo(LgManager.GetLgById(392), GlobaleData.MoneySplit(kqmoney));
+        PayCellInfo cell12 = new PayCellInfo(LgManager.GetLgById(393), GlobaleData.MoneySplit(parklot));
+        PayCellInfo cell13 = new PayCellInfo(LgManager.GetLgById(394), GlobaleData.MoneySplit(cateen));
+        PayCellInfo cell14 = new PayCellInfo(LgManager.GetLgById(395), GlobaleData.MoneySplit(fenyuanmoney));
         incellinfolist.Add(cell11);
         incellinfolist.Add(cell12);
         incellinfolist.Add(cell13);
         incellinfolist.Add(cell14);
         //支出
         List<PayCellInfo> outcellinfolist =new List< PayCellInfo>();
-        PayCellInfo cell1 = new PayCellInfo(LgManager.GetLgById(396),  GlobaleData.MoneySplit(str_keshiBwages));
-        PayCellInfo cell2 = new PayCellInfo(LgManager.GetLgById(397),GlobaleData.MoneySplit(str_keshiSwages));
-        PayCellInfo cell3 = new PayCellInfo(LgManager.GetLgById(398),GlobaleData.MoneySplit( str_parklotBwages));
-        PayCellInfo cell4 = new PayCellInfo(LgManager.GetLgById(399),GlobaleData.MoneySplit( str_cateenBwages));
-        PayCellInfo cell5 = new PayCellInfo(LgManager.GetLgById(400),GlobaleData.MoneySplit( str_taoziBwages));
-        PayCellInfo cell6 = new PayCellInfo(LgManager.GetLgById(401), GlobaleData.MoneySplit(str_shuishou));
+        PayCellInfo cell1 = new PayCellInfo(LgManager.GetLgById(396),  GlobaleData.MoneySplit(keshiBwages));
+        PayCellInfo cell2 = new PayCellInfo(LgManager.GetLgById(397),GlobaleData.MoneySplit(keshiSwages));
+        PayCellInfo cell3 = new PayCellInfo(LgManager.GetLgById(398),GlobaleData.MoneySplit( parklotBwages));
+        PayCellInfo cell4 = new PayCellInfo(LgManager.GetLgById(399),GlobaleData.MoneySplit( cateenBwages));
+        PayCellInfo cell5 = new PayCellInfo(LgManager.GetLgById(400),GlobaleData.MoneySplit( taoziBwages));
+        PayCellInfo cell6 = new PayCellInfo(LgManager.GetLgById(401), GlobaleData.MoneySplit(shuishou));
         outcellinfolist.Add(cell1);
         outcellinfolist.Add(cell2);
         outcellinfolist.Add(cell3);
@@ -224,8 +224,8 @@ public class PayoffEvent:GameEvent
         {//我要交费
             // Deducts the full amount due; if that fails the bankruptcy view is shown and the
             // event stays open.
-            long maxValue = needpaymoney.GetShowValue();
-            bool result=Game.GameDataManager.DeductMoney(maxValue,true);
+            long needpay = needpaymoney.GetShowValue();
+            bool result=Game.GameDataManager.DeductMoney(needpay,true);
             if (result)
             {
                 IsDone = true;
@@ -262,7 +262,6 @@ public class PayoffEvent:GameEvent
     {
         if (info.asdState == AdsState.AdsState_playOk)
         {
-            int level = Game.GameDataManager.HospitalLvl;
             // With these constants the range is always 100,000..50,000 before the swap, so the
             // payout comes out between 50,000 and 100,000 no matter the hospital level.
             long mins = 50000;
@@ -354,7 +353,7 @@ public class LeaveJobEvent : GameEvent
             info.cellDataInfoList = new List<CellDataInfo>();
             for (int i = 0; i < leaveList.Count; i++)
             {
-                info.cellDataInfoList.Add((CellDataInfo)leaveList[i]);
+                info.cellDataInfoList.Add(leaveList[i]);
             }
             info.title = LgManager.GetLgById(122);
             info.peotype = PeoType.PeoType_both;
@@ -521,9 +520,9 @@ public class UpdateStarEvent : GameEvent
         long prestige = Game.GameDataManager.Prestige();
         // The bonus is 20% of prestige plus 1..9, capped at 200. Example: prestige 500 gives 100
         // plus the random part.
-        int animation =(int)( prestige * 0.2f) + Random.Range(1, 10);
-        animation = Mathf.Min(200, animation);
-        Game.GameDataManager.SWJiangChange(animation);
+        int prestigeBonus =(int)( prestige * 0.2f) + Random.Range(1, 10);
+        prestigeBonus = Mathf.Min(200, prestigeBonus);
+        Game.GameDataManager.SWJiangChange(prestigeBonus);
         // The record is written after the level goes up, so it stores the new level with the
         // current day.
         Game.GameDataManager.HospitalUpLvl();
