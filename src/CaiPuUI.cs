@@ -63,10 +63,10 @@ public class CaiPuUI : UnityEngine.MonoBehaviour, IUIManager
 
         // UnlockLvl is set in UpdateList: 0 for recipes already owned, otherwise the cuisine level
         // that unlocks the recipe.
-        int index = info.UnlockLvl; 
+        int needLvl = info.UnlockLvl; 
         
 
-        if (index == 0)
+        if (needLvl == 0)
         {
             //获得
             lockText.gameObject.SetActive(false);
@@ -79,14 +79,13 @@ public class CaiPuUI : UnityEngine.MonoBehaviour, IUIManager
             lockText.gameObject.SetActive(true);
             unblock.gameObject.SetActive(false);
             geticon.gameObject.SetActive(false);
-            lockText.text = string.Format( LgManager.GetLgById(389),curShowProduceInfo.GetName(),index);
+            lockText.text = string.Format( LgManager.GetLgById(389),curShowProduceInfo.GetName(),needLvl);
 
             //获取图标
-            int cpIndex = info.UnlockLvl;
             int lvl = curShowProduceInfo.GetProduceLvl();
             // The unlock button appears only once the cuisine level has reached the required one,
             // e.g. a requirement of 20 with level 20 or above.
-            if (cpIndex <= lvl)
+            if (needLvl <= lvl)
             {
                 unblock.gameObject.SetActive(true);
             }
@@ -312,12 +311,12 @@ public class CanTeenUI : MonoBehaviour, IUIManager
         {
             Text name = cell.transform.Find("name").GetComponent<Text>();
             name.text = string.Format("{0} (Lv.{1})", info.GetName(), info.GetProduceLvl());
-            Text pro = cell.transform.Find("profit").GetComponent<Text>();
-            long e = info.GetProfit();
-            string t1 = LgManager.GetKeyValue(375, string.Format(LgManager.GetLgById(385), GlobaleData.MoneySplit(e)));
-            string t2 = LgManager.GetKeyValue(463, string.Format("{0}%", info.GetSZD()));
+            Text profitText = cell.transform.Find("profit").GetComponent<Text>();
+            long profit = info.GetProfit();
+            string profitStr = LgManager.GetKeyValue(375, string.Format(LgManager.GetLgById(385), GlobaleData.MoneySplit(profit)));
+            string szdStr = LgManager.GetKeyValue(463, string.Format("{0}%", info.GetSZD()));
            
-            pro.text = string.Format("{0}\n{1}", t1, t2);
+            profitText.text = string.Format("{0}\n{1}", profitStr, szdStr);
 
             Button upBtn = cell.transform.Find("upgrade").GetComponent<Button>();
             Text upTitle = upBtn.transform.Find("title").GetComponent<Text>();
@@ -421,12 +420,11 @@ public class CanTeenUI : MonoBehaviour, IUIManager
     {
         if (type == 0)
         {
-            ProduceInfo info = curProduceInfo;
             long money = 0;
             int time = 0;
             // Cost is looked up again on confirm, so the charge is the current figure rather than
             // the one shown in the popup.
-            GetUpGradeCost(info, ref money, ref time);
+            GetUpGradeCost(curProduceInfo, ref money, ref time);
             if (Game.GameDataManager.DeductMoney(money, true))
             {
                 // The upgrade begins only after the money is deducted. A failed deduction returns

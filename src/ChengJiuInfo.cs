@@ -43,8 +43,8 @@ public class ChengJiuInfo : CellDataInfo
     {
         RewardInfo info = new RewardInfo();
         long curvalue = GetCurValue(ref info);
-        string v = LgManager.GetChenhgJiuDes(ChengJiuType);
-        string desvalue = string.Format(v, MaxValue);
+        string desFormat = LgManager.GetChenhgJiuDes(ChengJiuType);
+        string desvalue = string.Format(desFormat, MaxValue);
         return desvalue;
     }
 
@@ -117,7 +117,7 @@ public class ChengJiuInfo : CellDataInfo
         return xml;
     }
 
-    public void Open(XmlElement zhaopinElm)
+    public void Open(XmlElement chengjiuElm)
     {
        
     }

@@ -68,25 +68,25 @@ public class GameEventManager : IGameManager
         if (timeinfo.day == 1)
         {
             //发工资
-            int timetemp = GlobaleData.GetTimeMonthEnd(timeinfo);
-            PayoffEvent payevent = new PayoffEvent(timetemp);
+            int monthEndDay = GlobaleData.GetTimeMonthEnd(timeinfo);
+            PayoffEvent payevent = new PayoffEvent(monthEndDay);
             gameEventList.Add(payevent);
             if (timeinfo.month == 12)
             {
-                NianZhongJiangEvent nzjEvent = new NianZhongJiangEvent(timetemp);
+                NianZhongJiangEvent nzjEvent = new NianZhongJiangEvent(monthEndDay);
                 gameEventList.Add(nzjEvent);
             }
-            TuiXiuEvent xiuevent = new TuiXiuEvent(timetemp);
+            TuiXiuEvent xiuevent = new TuiXiuEvent(monthEndDay);
             gameEventList.Add(xiuevent);
 
-            LeaveJobEvent leaveevent = new LeaveJobEvent(timetemp);
+            LeaveJobEvent leaveevent = new LeaveJobEvent(monthEndDay);
             gameEventList.Add(leaveevent);
 
             // This has a 9% chance once past day 150. The start is moved 5 to 19 days before month
             // end, because the int upper bound is excluded.
             if (UnityEngine.Random.Range(0f, 1f) < 0.09f && 150 < timeinfo.totalDay)
             {
-                JiaSuEvent jiasuevent = new JiaSuEvent(timetemp - UnityEngine.Random.Range(5, 20));
+                JiaSuEvent jiasuevent = new JiaSuEvent(monthEndDay - UnityEngine.Random.Range(5, 20));
                 gameEventList.Add(jiasuevent);
             }
 
@@ -94,21 +94,21 @@ public class GameEventManager : IGameManager
             // end.
             if (UnityEngine.Random.Range(0f, 1f) < 0.09f && 180 < timeinfo.totalDay)
             {
-                PlayAdsEvent adsevent = new PlayAdsEvent(timetemp - UnityEngine.Random.Range(1, 10));
+                PlayAdsEvent adsevent = new PlayAdsEvent(monthEndDay - UnityEngine.Random.Range(1, 10));
                 gameEventList.Add(adsevent);
             }
 
             if (timeinfo.month==5)
             {
                 //看看是否有护士考试
-                NurseKaoShiEvent kaoshievent = new NurseKaoShiEvent(timetemp - UnityEngine.Random.Range(3, 15));
+                NurseKaoShiEvent kaoshievent = new NurseKaoShiEvent(monthEndDay - UnityEngine.Random.Range(3, 15));
                 gameEventList.Add(kaoshievent);
             }
 
             if (timeinfo.month == 9)
             {
                 //看看是否有医生考试
-                DoctorKaoShiEvent kaoshievent = new DoctorKaoShiEvent(timetemp - UnityEngine.Random.Range(3, 15));
+                DoctorKaoShiEvent kaoshievent = new DoctorKaoShiEvent(monthEndDay - UnityEngine.Random.Range(3, 15));
                 gameEventList.Add(kaoshievent);
             }
 
@@ -117,14 +117,14 @@ public class GameEventManager : IGameManager
         // This is queued for the next day, but only while the hospital is below the maximum level.
         if (timeinfo.month==10 && timeinfo.day == 26 && Game.GameDataManager.HospitalLvl < GlobaleData.MaxHospitalLvl())
         {
-            UpdateStarEvent note = new UpdateStarEvent(timeinfo.totalDay + 1);
-            gameEventList.Add(note);
+            UpdateStarEvent starEvent = new UpdateStarEvent(timeinfo.totalDay + 1);
+            gameEventList.Add(starEvent);
         }
 
         if (timeinfo.month == 1 && timeinfo.day == 10)
         {
-            FenYuanUpdateStar note = new FenYuanUpdateStar(timeinfo.totalDay + 1);
-            gameEventList.Add(note);
+            FenYuanUpdateStar fenyuanStarEvent = new FenYuanUpdateStar(timeinfo.totalDay + 1);
+            gameEventList.Add(fenyuanStarEvent);
         }
          
         HospitalInfo hospital = Game.GameDataManager.HospitalInfo();
@@ -151,10 +151,10 @@ public class GameEventManager : IGameManager
     public void AddDailySettlementEvent()
     {
         TimeInfo timeinfo = Game.GameDataManager.GetTimeInfo();
-        DailySettlementEvent nextday = new DailySettlementEvent(timeinfo.totalDay);
+        DailySettlementEvent settlementEvent = new DailySettlementEvent(timeinfo.totalDay);
         string logstr = string.Format("放入每日更新事件：第{0}天", timeinfo.totalDay);
         Debug.Log(logstr);
-        AddGameEvent(nextday);
+        AddGameEvent(settlementEvent);
     }
 
     private void GetEventListByPriority(List<GameEvent> listInfo, EventPriority priority)
@@ -176,15 +176,15 @@ public class GameEventManager : IGameManager
     public bool UpdateEvent(int day)
     {
         RmoveDoneEvent();
-        List<GameEvent> highList = new List<GameEvent>();
-        GetEventListByPriority(highList, EventPriority.high);
-        GetEventListByPriority(highList, EventPriority.medium);
-        GetEventListByPriority(highList, EventPriority.low);
-        GetEventListByPriority(highList, EventPriority.very_low);
+        List<GameEvent> orderedList = new List<GameEvent>();
+        GetEventListByPriority(orderedList, EventPriority.high);
+        GetEventListByPriority(orderedList, EventPriority.medium);
+        GetEventListByPriority(orderedList, EventPriority.low);
+        GetEventListByPriority(orderedList, EventPriority.very_low);
 
-        for (int i = 0; i < highList.Count; i++)
+        for (int i = 0; i < orderedList.Count; i++)
         {
-            GameEvent gameevent = highList[i];
+            GameEvent gameevent = orderedList[i];
             if (!gameevent.IsDone)
             {
                 bool ret = gameevent.Step(day);
@@ -288,8 +288,7 @@ public class GameEventManager : IGameManager
         string str = string.Empty;
         foreach (GameEvent gameevent in gameEventList)
         {
-            string temp = gameevent.Save();
-            str = string.Format("{0}\n{1}", str, temp);
+            str = string.Format("{0}\n{1}", str, gameevent.Save());
         }
         string retstr = string.Format("<gameeventlist> \n{0}\n</gameeventlist>", str);
         return retstr;

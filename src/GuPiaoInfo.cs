@@ -172,28 +172,28 @@ public class GuPiaoCellInfo : CellDataInfo
     //获取差值比例,对比一天内发生的比值;
     public float GetSellChangeRate(int d)
     {
-        GuPiaoPriceInfo info = new GuPiaoPriceInfo();
-        GuPiaoPriceInfo info2 = new GuPiaoPriceInfo();
+        GuPiaoPriceInfo todayInfo = new GuPiaoPriceInfo();
+        GuPiaoPriceInfo prevDayInfo = new GuPiaoPriceInfo();
 
         for (int i = 0; i < historydatalist.Count;i++)
         {
             GuPiaoPriceInfo temp = historydatalist[i];
             if (temp.day == d - 1)
             {
-                info2 = temp;
+                prevDayInfo = temp;
             }
             else if (temp.day == d)
             {
-                info = temp;
+                todayInfo = temp;
             }
         }
 
         // A day value of 0 marks "not found", so a record for day 0 is treated as missing too.
-        if(info.day != 0 && info2.day != 0)
+        if(todayInfo.day != 0 && prevDayInfo.day != 0)
         {
             // The 1+ in the divisor keeps a zero earlier rate from dividing by zero. -999 is
             // returned when either day has no record.
-            float res = (info.value - info2.value)/ (1+info2.value);
+            float res = (todayInfo.value - prevDayInfo.value)/ (1+prevDayInfo.value);
             return res;
         }
 
@@ -351,22 +351,22 @@ public class GuPiaoCellInfo : CellDataInfo
     //某支股票买卖事件;
     public void BuyEvent(long _curbuynum, float _curSellrate)
     {
-        long cur_have_num_2 = 0;
+        long curShowNum = 0;
         float cur_buy_rate = buyrate;
         float newrate = _curSellrate;
 
         if (0 < GetShowNum())
         {
-            cur_have_num_2 = GetShowNum();
+            curShowNum = GetShowNum();
 
             //将现在持有的 加上新购买的计算出期望值
             
                 
-            newrate = (cur_have_num_2 * (1 + cur_buy_rate) + _curbuynum * (1 + _curSellrate)) / (_curbuynum + cur_have_num_2) - 1;
+            newrate = (curShowNum * (1 + cur_buy_rate) + _curbuynum * (1 + _curSellrate)) / (_curbuynum + curShowNum) - 1;
         }
         buyrate = newrate;
 
-        long allbuynum = cur_have_num_2 + _curbuynum;
+        long allbuynum = curShowNum + _curbuynum;
 
         //设置初始持有量
         InitHaveNum();
@@ -394,18 +394,16 @@ public class GuPiaoCellInfo : CellDataInfo
         int count = historydatalist.Count;
         for(int i = 0; i < count; i++)
         {
-            string xxxml = historydatalist[i].Save();
+            string priceXml = historydatalist[i].Save();
             tempxml.Append("\n");
-            tempxml.Append(xxxml);
+            tempxml.Append(priceXml);
         }
 
-        string startxml =tempxml.ToString();
+        string entriesXml =tempxml.ToString();
 
-        string historyxml = string.Format("<historydatalist>\n{0}\n</historydatalist>",startxml);
+        string historyxml = string.Format("<historydatalist>\n{0}\n</historydatalist>",entriesXml);
 
-        string productxml = historyxml;
-
-        string xml = string.Format("<gupiaocell {0}\n{1}\n</gupiaocell>", xmlinfo, productxml);
+        string xml = string.Format("<gupiaocell {0}\n{1}\n</gupiaocell>", xmlinfo, historyxml);
         return xml;
     }
 

@@ -143,8 +143,7 @@ public class MainUI : MonoBehaviour, IUIManager
         curprocess = v;
         // Capped at 100 so the fill never goes above 1.
         curprocess = Mathf.Min(100, curprocess);
-        float temp = (float)curprocess / (float)100;
-        processImg.fillAmount = temp;
+        processImg.fillAmount = (float)curprocess / 100;
         processText.text = string.Format("{0}%", curprocess);
     }
 
@@ -236,8 +235,8 @@ public class MainUI : MonoBehaviour, IUIManager
     public void Begin()
     {
         DateTime now = DateTime.Now;
-        double chauorn = (now - begintime).TotalSeconds;
-        Debug.Log("~~~~时间差:" + chauorn);
+        double elapsedSeconds = (now - begintime).TotalSeconds;
+        Debug.Log("~~~~时间差:" + elapsedSeconds);
         AdsManager.Instance.Ready();
         Game.Instance.InputUI.Show(string.Empty);
         Game.Instance.InputUI.clickEvent = BeginEvent;

@@ -202,8 +202,8 @@ public class StockMarketInfo
     {
         long maxbg = GpBagCapaticy();
         // This goes negative if holdings ever exceed the capacity.
-        long usebg = maxbg - GetHaveUseGuPiaoSize();
-        return usebg;
+        long canUsebg = maxbg - GetHaveUseGuPiaoSize();
+        return canUsebg;
     }
 
     //数据包已用数量

@@ -115,7 +115,7 @@ public class PopBox : MonoBehaviour, IUIManager
         long num = 0;
         if (inputfield.text != string.Empty)
         {
-            num = long.Parse(inputfield.text.ToString());
+            num = long.Parse(inputfield.text);
         }
 
         // The value is clamped only to 0 and maxNum, not minNum; the slider then clamps it to its
@@ -180,13 +180,13 @@ public class PopBox : MonoBehaviour, IUIManager
     {
         // With no callback the result is 0, so the box closes. A callback that returns anything
         // else keeps it open, for example while an ad plays.
-        int type = 0;
+        int result = 0;
         if (popBoxInfo.onClickEvent != null)
         {
-            type = popBoxInfo.onClickEvent(nType);
+            result = popBoxInfo.onClickEvent(nType);
         }
 
-        if (type == 0)
+        if (result == 0)
         {
             Hide();
         }

@@ -66,7 +66,7 @@ public class SaveFileUI : MonoBehaviour , IUIManager
 
             string hptialname  = LgManager.GetHosptialName(fileInfo.name);
             hptialname = string.Format("<size=30>{0}</size>", hptialname);
-            string hptialslog = LgManager.GetKeyValue(19, GlobaleData.MoneySplit(fileInfo.money));
+            string moneyStr = LgManager.GetKeyValue(19, GlobaleData.MoneySplit(fileInfo.money));
             string hptiallvl  = LgManager.GetKeyValue(21, LgManager.GetHospitalLvlStr(fileInfo.lvl));
 
             TimeInfo timeInfo = GlobaleData.GetTimeInfo(fileInfo.day);
@@ -74,12 +74,12 @@ public class SaveFileUI : MonoBehaviour , IUIManager
             string hospitaltime = string.Format(LgManager.GetLgById(7), timeInfo.year, timeInfo.month, timeInfo.day, timeInfo.totalDay);
 
             string timestr = string.Format(str, LgManager.GetLgById(107), hospitaltime);
-            string lvlstr = string.Format(str,LgManager.GetLgById(112),fileInfo.shengwang);
+            string shengwangStr = string.Format(str,LgManager.GetLgById(112),fileInfo.shengwang);
 
 
             string timeslog = fileInfo.time;
 
-            cell_Text1.text = string.Format("{0}\n{1}\n{2}\n{3}", hptialname, hptialslog , lvlstr ,hptiallvl);
+            cell_Text1.text = string.Format("{0}\n{1}\n{2}\n{3}", hptialname, moneyStr , shengwangStr ,hptiallvl);
             cell_Text2.text = string.Format("{0}\n{1}", hospitaltime , timeslog);
       
         }//end if
