@@ -32,9 +32,8 @@ public class CanTeenInfo
         HospitalInfo hosInfo =   Game.GameDataManager.HospitalInfo();
         int hospitaldengji = hosInfo.level;
 
-        foreach (var item in produceInfoList.Values)
+        foreach (var produceInfo in produceInfoList.Values)
         {
-            var produceInfo = item;
             if (produceInfo.IsOpen)
             {
                 int produceType = (int)produceInfo.GetProduceType();
@@ -53,9 +52,8 @@ public class CanTeenInfo
     public int GetUnLockNum()
     {
         int count = 0;
-        foreach (var item in produceInfoList.Values)
+        foreach (var produceInfo in produceInfoList.Values)
         {
-            var produceInfo = item;
             if (produceInfo.IsOpen)
             {
                 count++;
@@ -128,9 +126,8 @@ public class CanTeenInfo
         HospitalInfo hosInfo = Game.GameDataManager.HospitalInfo();
         //当日上班总人数
         long dayWorkPeoNum = hosInfo.GetTodayPeo();
-        foreach (var item in produceInfoList.Values)
+        foreach (var produceInfo in produceInfoList.Values)
         {
-            var produceInfo = item;
             if (produceInfo.IsOpen)
             {
                produceInfo.DailySettlement();

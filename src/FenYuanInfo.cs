@@ -92,14 +92,14 @@ public class FenYuanInfo : CellDataInfo
         int touzicount = (int)GetTouZiCount();
         // The seed combines day, id and investment count, so repeating the check on the same day
         // with the same count always gives the same answer.
-        int config = Game.GameDataManager.Day + GoodsId * 1000 + touzicount;
-        Random.InitState(config);
+        int seed = Game.GameDataManager.Day + GoodsId * 1000 + touzicount;
+        Random.InitState(seed);
         int curlvl = level;
         // Each investment adds 2 points, up to 50; each level takes 3 off the base 35 points.
         // Level 0 after 5 investments gives 10+35 = 45 points against a roll in [0,120).
-        float liu = Mathf.Min(touzicount * 2, 50);
+        float touziPoints = Mathf.Min(touzicount * 2, 50);
         float pp = 35 - curlvl * 3;
-        float lastpp = liu + pp;
+        float lastpp = touziPoints + pp;
         bool issuccess = (Random.Range(0, 120 + curlvl * 30) < lastpp);
 
         // The global Random seed is reseeded after use so the fixed seed above does not carry over

@@ -78,8 +78,8 @@ public class FenYuanUI : MonoBehaviour, IUIManager
             }
             else
             {
-                string timeStr = string.Format(LgManager.GetLgById(495), info.GetTouZiCount());
-                buildtimeText.text = string.Format("{0}\n{1}", LgManager.GetTimeStr(info.jianlitime), timeStr);
+                string touziCountStr = string.Format(LgManager.GetLgById(495), info.GetTouZiCount());
+                buildtimeText.text = string.Format("{0}\n{1}", LgManager.GetTimeStr(info.jianlitime), touziCountStr);
                 touziTransform.gameObject.SetActive(true);
                 xiujianTransform.gameObject.SetActive(false);
             }

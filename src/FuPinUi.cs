@@ -160,9 +160,9 @@ public class FuPinUi : MonoBehaviour, IUIManager
 
                 // Reputation gained grows with the goods id; the int Range excludes its upper
                 // bound, e.g. id 3 gives 16 to 25.
-                int temp = goodid * 2;
+                int idBonus = goodid * 2;
 
-                int add = UnityEngine.Random.Range(10 + temp, 20 + temp);
+                int add = UnityEngine.Random.Range(10 + idBonus, 20 + idBonus);
                 Game.Instance.LogTextUI.Show(string.Format(LgManager.GetLgById(502), add), LogType.LogType_good);
 
 

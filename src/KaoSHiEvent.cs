@@ -27,29 +27,29 @@ public class NurseKaoShiEvent : GameEvent
         // This fills peoList with the nurses who sat the exam. The pass count below is read from
         // each person's IsKaoGuo.
         Game.GameDataManager.KaoShiEvent(peoList, PeoType.PeoType_nurse);
-        int totalnum = 0;
+        int passnum = 0;
         for (int i = 0; i < peoList.Count; i++)
         {
             if (peoList[i].IsKaoGuo)
             {
-                totalnum++;
+                passnum++;
             }
         }
 
         float rate = 0;
-        int pm = peoList.Count;
+        int examnum = peoList.Count;
         // The guard avoids dividing by zero. With no candidates the rate stays 0, and the dialog
         // is still shown rather than skipped.
-        if (0 < pm)
+        if (0 < examnum)
         {
             // The rate is a percentage with two decimals. For example, 7 passes out of 12 shows
             // "58.33".
-            rate = (100.0f * totalnum) / pm;
+            rate = (100.0f * passnum) / examnum;
         }
 
         PopBoxInfo boxinfo = new PopBoxInfo(string.Empty);
         boxinfo.title = string.Empty;
-        boxinfo.des = string.Format(LgManager.GetLgById(458), pm, totalnum, rate.ToString("f2"));
+        boxinfo.des = string.Format(LgManager.GetLgById(458), examnum, passnum, rate.ToString("f2"));
         boxinfo.btnTitle[0] = LgManager.GetLgById(34);
         boxinfo.btnTitle[1] = LgManager.GetLgById(460);
         boxinfo.onClickEvent = BoxClick;
@@ -122,25 +122,25 @@ public class DoctorKaoShiEvent : GameEvent
 
         Game.GameDataManager.KaoShiEvent(peoList, PeoType.PeoType_doctor);
 
-        int totalnum = 0;
+        int passnum = 0;
         for (int i = 0; i < peoList.Count; i++)
         {
             if (peoList[i].IsKaoGuo)
             {
-                totalnum++;
+                passnum++;
             }
         }
         float rate = 0;
-        int pm = peoList.Count;
-        if (0 < pm)
+        int examnum = peoList.Count;
+        if (0 < examnum)
         {
             // For example, 3 passes out of 4 shows "75.00".
-            rate = (100.0f * totalnum) / pm;
+            rate = (100.0f * passnum) / examnum;
         }
 
         PopBoxInfo boxinfo = new PopBoxInfo(string.Empty);
         boxinfo.title = string.Empty;
-        boxinfo.des = string.Format(LgManager.GetLgById(459), pm, totalnum, rate.ToString("f2"));
+        boxinfo.des = string.Format(LgManager.GetLgById(459), examnum, passnum, rate.ToString("f2"));
         boxinfo.btnTitle[0] = LgManager.GetLgById(34);
         boxinfo.btnTitle[1] = LgManager.GetLgById(460);
         boxinfo.onClickEvent = BoxClick;

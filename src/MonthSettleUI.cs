@@ -38,13 +38,13 @@ public class MonthSettleUI : MonoBehaviour, IUIManager
         // Every row this screen adds is a StringInfo, so the cast holds for lists built by
         // InitDataList.
         StringInfo info = (StringInfo)dataInfo;
-        Text str1 = cell.transform.Find("text1").GetComponent<Text>();
-        Text str2 = cell.transform.Find("text2").GetComponent<Text>();
-        Text str3 = cell.transform.Find("text3").GetComponent<Text>();
+        Text text1 = cell.transform.Find("text1").GetComponent<Text>();
+        Text text2 = cell.transform.Find("text2").GetComponent<Text>();
+        Text text3 = cell.transform.Find("text3").GetComponent<Text>();
 
-        str1.text = info.str1;
-        str2.text = info.str2;
-        str3.text = info.str3;
+        text1.text = info.str1;
+        text2.text = info.str2;
+        text3.text = info.str3;
     }
 
 	public void Show()
@@ -88,8 +88,8 @@ public class MonthSettleUI : MonoBehaviour, IUIManager
             {
                 StringInfo keinfo = new StringInfo();
                 keinfo.str1 = LgManager.GetKeyValue(392, keshiinfo.GetName());
-                long totalxinzi = (long)keshiinfo.GetTotalXinZi();
-                long weihu = (long)keshiinfo.GetWeiHuCost();
+                long totalxinzi = keshiinfo.GetTotalXinZi();
+                long weihu = keshiinfo.GetWeiHuCost();
                 long monthincome = keshiinfo.GetMonthInCome();
                 // Profit is income minus wages minus upkeep, for example 5000 - 2000 - 1000 =
                 // 2000.
@@ -97,8 +97,8 @@ public class MonthSettleUI : MonoBehaviour, IUIManager
                 // Return rate is profit over total cost as a percent: 2000 / (2000 + 1000) * 100 =
                 // 66.67 with "f2". When the cost is zero, the float division gives Infinity or NaN
                 // rather than throwing.
-                float price = (tempshouyi * 1.0f / (totalxinzi + weihu)) * 100.0f;
-                keinfo.str2 = string.Format("{0}\n{1}%", LgManager.GetKeyValue(404, GlobaleData.MoneySplit(tempshouyi)), LgManager.GetKeyValue(405, price.ToString("f2")));
+                float rate = (tempshouyi * 1.0f / (totalxinzi + weihu)) * 100.0f;
+                keinfo.str2 = string.Format("{0}\n{1}%", LgManager.GetKeyValue(404, GlobaleData.MoneySplit(tempshouyi)), LgManager.GetKeyValue(405, rate.ToString("f2")));
                 keinfo.str3 = string.Format("{0}\n{1}\n{2}", LgManager.GetKeyValue(329, GlobaleData.MoneySplit(weihu)), LgManager.GetKeyValue(397, GlobaleData.MoneySplit(totalxinzi)), LgManager.GetKeyValue(406, GlobaleData.MoneySplit(monthincome)));
                 list.Add(keinfo);
             }
@@ -113,16 +113,16 @@ public class MonthSettleUI : MonoBehaviour, IUIManager
         {
             StringInfo keinfo = new StringInfo();
             long monthincome = parkLotInfo.MonthShouRu;
-            long weihu = (long)parkLotInfo.GetWeiHuCost();
+            long weihu = parkLotInfo.GetWeiHuCost();
             // The parking lot has no wage term, so profit is income minus upkeep only.
             long tempshouyi = monthincome - weihu;
             // This is computed even when the lot is closed, but it is only shown in the open
             // branch.
-            float price = (tempshouyi * 1.0f / (weihu)) * 100.0f;
+            float rate = (tempshouyi * 1.0f / (weihu)) * 100.0f;
             keinfo.str1 = LgManager.GetKeyValue(407, LgManager.GetLgById(393));
             if (parkLotInfo.IsOpen)
             {
-                keinfo.str2 = string.Format("{0}\n{1}%", LgManager.GetKeyValue(404, GlobaleData.MoneySplit(tempshouyi)), LgManager.GetKeyValue(405, price.ToString("f2")));
+                keinfo.str2 = string.Format("{0}\n{1}%", LgManager.GetKeyValue(404, GlobaleData.MoneySplit(tempshouyi)), LgManager.GetKeyValue(405, rate.ToString("f2")));
                 keinfo.str3 = string.Format("{0}\n{1}", LgManager.GetKeyValue(329, GlobaleData.MoneySplit(weihu)), LgManager.GetKeyValue(406, GlobaleData.MoneySplit(monthincome)));
             }
             else
@@ -138,15 +138,15 @@ public class MonthSettleUI : MonoBehaviour, IUIManager
         {
             StringInfo keinfo = new StringInfo();
             long monthincome = canteenInfo.MonthShouRu;
-            long weihu = (long)canteenInfo.GetWeiHuCost();
+            long weihu = canteenInfo.GetWeiHuCost();
             long tempshouyi = monthincome - weihu;
             // The rate is figured the same way as for the parking lot: profit over upkeep, times
             // 100.
-            float price = (tempshouyi * 1.0f / (weihu)) * 100.0f;
+            float rate = (tempshouyi * 1.0f / (weihu)) * 100.0f;
             keinfo.str1 = LgManager.GetKeyValue(407, LgManager.GetLgById(394));
             if (canteenInfo.IsOpen)
             {
-                keinfo.str2 = string.Format("{0}\n{1}%", LgManager.GetKeyValue(404, GlobaleData.MoneySplit(tempshouyi)), LgManager.GetKeyValue(405, price.ToString("f2")));
+                keinfo.str2 = string.Format("{0}\n{1}%", LgManager.GetKeyValue(404, GlobaleData.MoneySplit(tempshouyi)), LgManager.GetKeyValue(405, rate.ToString("f2")));
                 keinfo.str3 = string.Format("{0}\n{1}", LgManager.GetKeyValue(329, GlobaleData.MoneySplit(weihu)), LgManager.GetKeyValue(406, GlobaleData.MoneySplit(monthincome)));
             }
             else

@@ -165,22 +165,22 @@ public class NianZhongJiangEvent : GameEvent
                 {
                     PeopleInfo peoInfo = (PeopleInfo)peoList[j];
                     int entryYear = peoInfo.EntryYear();
-                    int addYear = 0;
+                    int addLoyal = 0;
                     // The loyalty gain equals the month count, capped at 10. A float roll below
                     // 0.05 in [0, month + 0.8] replaces it with a loss of 1 or 2. With month 1 the
                     // chance is about 0.05 / 1.8 ≈ 2.8%.
-                    addYear = month;
-                    addYear = Mathf.Min(10, addYear);
+                    addLoyal = month;
+                    addLoyal = Mathf.Min(10, addLoyal);
                     if (UnityEngine.Random.Range(0, month + 0.8f) < 0.05f)
                     {
-                        addYear = -UnityEngine.Random.Range(1, 3);
+                        addLoyal = -UnityEngine.Random.Range(1, 3);
                     }
                     // From 10 months on, the loss is overridden and the gain is always at least 1.
                     if (10 <= month)
                     {
-                        addYear = Mathf.Max(1, addYear);
+                        addLoyal = Mathf.Max(1, addLoyal);
                     }
-                    peoInfo.AddLoyal(addYear);
+                    peoInfo.AddLoyal(addLoyal);
                 }
             }
         }

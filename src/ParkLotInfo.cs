@@ -65,10 +65,10 @@ public class ParkLotInfo
             return 0;
         }
         long cur_carpos = carpos.GetShowValue();
-        long cur_lvl = GetShouFei();
+        long cur_shoufei = GetShouFei();
         // For example, 100 spaces at level 0 gives 100000 + 100*1*0.1 = 100010, which is rounded
         // down to 100000 below.
-        long cost = 100000 + (int)(cur_carpos * cur_lvl * (0.1f + Level() * 0.008f));
+        long cost = 100000 + (int)(cur_carpos * cur_shoufei * (0.1f + Level() * 0.008f));
         cost = (cost / 1000) * 1000;
         return cost;
     }

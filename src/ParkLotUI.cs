@@ -96,10 +96,10 @@ public class ParkLotUI : MonoBehaviour, IUIManager
         string levelkey = LgManager.GetKeyValue(277, LgManager.GetLvlStr(parklotinfo.Level()));
         levelText.text = levelkey;
 
-        string weihukey = LgManager.GetKeyValue(374, parklotinfo.CarPos());
+        string carposstr = LgManager.GetKeyValue(374, parklotinfo.CarPos());
         string shouru =LgManager.GetKeyValue(375, string.Format(LgManager.GetLgById(376), GlobaleData.MoneySplit((long)parklotinfo.GetShouFei())));
         string weihu =LgManager.GetKeyValue(329, string.Format(LgManager.GetLgById(331), GlobaleData.MoneySplit(parklotinfo.GetWeiHuCost())));
-        desInfoText.text = string.Format("{0}\n{1}\n{2}", weihukey, shouru, weihu);
+        desInfoText.text = string.Format("{0}\n{1}\n{2}", carposstr, shouru, weihu);
 
         int nuplvltime = parklotinfo.UpLvlTime();
         Text btntext = uplvlBtn.transform.Find("Text").GetComponent<Text>();

@@ -64,7 +64,7 @@ public class ScroViewList : MonoBehaviour {
             }
         }
 
-        cell = cell = GameObject.Instantiate(cellPrefab);
+        cell = GameObject.Instantiate(cellPrefab);
         cell.Scroviewlist = this;
         cell.transform.SetParent(GetScrollRect().content.transform);
         // Parenting can change the scale, so it is reset to 1.
@@ -115,11 +115,10 @@ public class ScroViewList : MonoBehaviour {
         float starY2 = starY1 - height; // 滚动条相对于 容器y轴数据 ，下面的坐标
                                         //显示cell
         int dataCount = __tempDataInfoList.Count;//row 数量
-        float offHeight = y;
         // Starts one row before the first row the offset reaches, so a row partly scrolled above
         // the top is still drawn. With StartY 15, CellSizeH 100, SpaceRow 20 and y 500: (485 /
         // 120) = 4, then 3. The clamps keep it at 0 when the list is empty.
-        int firstRowIndex = (int)((offHeight - StartY) / (CellSizeH + SpaceRow)) - 1;
+        int firstRowIndex = (int)((y - StartY) / (CellSizeH + SpaceRow)) - 1;
         firstRowIndex = Mathf.Min(firstRowIndex, dataCount - 1);
         firstRowIndex = Mathf.Max(firstRowIndex, 0);
         float x = 0;
@@ -172,10 +171,9 @@ public class ScroViewList : MonoBehaviour {
         // Keeps the caller's list by reference, so later changes to it show on the next refresh.
         this.__tempDataInfoList = dataInfoList;
         int dataCount = dataInfoList.Count;
-        float sizeW = CellSizeH;
         // With StartY 15, 10 rows, CellSizeH 100 and SpaceRow 20, this gives 1215. It is never
         // smaller than the viewport height.
-        float sizeH = StartY + dataCount * (sizeW + SpaceRow);
+        float sizeH = StartY + dataCount * (CellSizeH + SpaceRow);
         sizeH = Mathf.Max(sizeH, GetScrollRect().GetComponent<RectTransform>().rect.height);
         _contentRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, sizeH);
         LayoutRebuilder.ForceRebuildLayoutImmediate(_contentRect);

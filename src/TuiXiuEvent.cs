@@ -136,30 +136,30 @@ public class TuiXiuEvent : GameEvent
         if (Game.GameDataManager.DeductMoney(needMoney, true))
         {
             float k = GlobaleData.LinearFunc(1, 3, 1, 2, tempYear);
-            int index = tuixiuList.Count;
+            int peonum = tuixiuList.Count;
             // The prestige gain is count / 10 × k, truncated and kept between 1 and 10. For
             // example, with k = 1, 25 retirees gives 2.
-            int needps = (int)(index / 10.0f * k);
-            needps = Mathf.Max(1, needps);
-            needps = Mathf.Min(needps, 10);
+            int addps = (int)(peonum / 10.0f * k);
+            addps = Mathf.Max(1, addps);
+            addps = Mathf.Min(addps, 10);
             // This case overrides the cap: 50 or more retirees paid for the full 99 years gives
             // 20.
-            if (50 <= index && tempYear == 99)
+            if (50 <= peonum && tempYear == 99)
             {
-                needps = 20;
+                addps = 20;
             }
             PopBoxInfo boxinfo = new PopBoxInfo(string.Empty);
             boxinfo.title = LgManager.GetLgById(230);
-            boxinfo.des = string.Format(LgManager.GetLgById(228), needps);
+            boxinfo.des = string.Format(LgManager.GetLgById(228), addps);
             boxinfo.btnTitle[0] = LgManager.GetLgById(34);
             boxinfo.isShowMoney = true;
             boxinfo.onClickEvent = BoxClick2;
             Game.Instance.PopBox.Show(boxinfo);
 
-            Game.GameDataManager.AddPrestige(needps);
+            Game.GameDataManager.AddPrestige(addps);
 
             Game.GameDataManager.ChengJiuM.AddTXJCount();
-            Game.GameDataManager.ChengJiuM.AddTXJPeoNum(index);
+            Game.GameDataManager.ChengJiuM.AddTXJPeoNum(peonum);
         }
         else
         {

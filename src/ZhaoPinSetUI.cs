@@ -103,12 +103,12 @@ public class ZhaoPinSetUI : MonoBehaviour, IUIManager
         // if open; the order of GetKeShiList matters.
         for (int i = 0; i < showlist.Count; i++)
         {
-            KeShiCellInfo f = (KeShiCellInfo)showlist[i];
-            if (!f.IsOpen)
+            KeShiCellInfo keShiInfo = (KeShiCellInfo)showlist[i];
+            if (!keShiInfo.IsOpen)
             {
                 break;
             }
-            openlist.Add(f);
+            openlist.Add(keShiInfo);
         }
         dateScroList.UpdateShow(openlist, b);
         UpdateToggle();
@@ -160,10 +160,10 @@ public class ZhaoPinSetUI : MonoBehaviour, IUIManager
     private void AddDayEvent()
     {
         // Each watched ad adds 500 assistant days.
-        int addlvl = 500;
+        int addDay = 500;
         var hosinfo = Game.GameDataManager.HospitalInfo();
-        hosinfo.AddZhuShouDay(addlvl);
-        Game.Instance.LogTextUI.Show(string.Format(LgManager.GetLgById(477), addlvl), LogType.LogType_good);
+        hosinfo.AddZhuShouDay(addDay);
+        Game.Instance.LogTextUI.Show(string.Format(LgManager.GetLgById(477), addDay), LogType.LogType_good);
 
         UpdateInfo(false);
     }
@@ -179,8 +179,7 @@ public class ZhaoPinSetUI : MonoBehaviour, IUIManager
 
         Text des = cell.transform.Find("des").GetComponent<Text>();
 
-        var cost = string.Format("{0}\n{1}", LgManager.GetKeyValue(472, GlobaleData.MoneySplit(ZPCost)), LgManager.GetKeyValue(473, zpinstancetime));
-        des.text = cost;
+        des.text = string.Format("{0}\n{1}", LgManager.GetKeyValue(472, GlobaleData.MoneySplit(ZPCost)), LgManager.GetKeyValue(473, zpinstancetime));
 
         Transform ztbutton = cell.transform.Find("n_zhaopin");
         KeShiDetailUI.UpdateZPBtn(cellInfo, ztbutton, PeoType.PeoType_nurse);

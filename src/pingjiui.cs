@@ -64,9 +64,9 @@ public class PingJiUI : MonoBehaviour, IUIManager
         UpdateInfo();
 
          HospitalInfo curHosptialInfo = Game.GameDataManager.HospitalInfo();
-        int JynLvl = Game.GameDataManager.HospitalLvl;
+        int curHospitalLvl = Game.GameDataManager.HospitalLvl;
 
-        hosptialLvlText.text = LgManager.GetHospitalLvlStr(JynLvl);
+        hosptialLvlText.text = LgManager.GetHospitalLvlStr(curHospitalLvl);
 
         //每個等級獲得的條款
         List<PingJiTerms> pingJiTermsList = new List<PingJiTerms>();
@@ -86,7 +86,7 @@ public class PingJiUI : MonoBehaviour, IUIManager
 
             // Levels already reached show the date they were rated; later levels show placeholder
             // text.
-            if (hostLvl <= JynLvl)
+            if (hostLvl <= curHospitalLvl)
             {
                 //評級時間 年 月 日
                 int day = curHosptialInfo.GetPingJiTime(hostLvl);
@@ -108,7 +108,7 @@ public class PingJiUI : MonoBehaviour, IUIManager
                 bool isfinish = Game.GameDataManager.IsFinishPingJiTerm(terms.pingjitermlist[j]);
                 // Terms of a level already reached always count as finished, whatever their
                 // current state.
-                if (hostLvl <= JynLvl)
+                if (hostLvl <= curHospitalLvl)
                 {
                     isfinish = true;
                 }
@@ -120,7 +120,7 @@ public class PingJiUI : MonoBehaviour, IUIManager
                 bool IsCanShow = false;
                 // Only reached levels and the next one show their term text; anything further
                 // shows dashes and is drawn unfinished.
-                if (hostLvl <= JynLvl + 1)
+                if (hostLvl <= curHospitalLvl + 1)
                 {
                     IsCanShow = true;
                 }
@@ -155,7 +155,7 @@ public class PingJiUI : MonoBehaviour, IUIManager
 
             Image shixin = yuanNode.Find("shixin").GetComponent<Image>();
 
-            if (hostLvl <= JynLvl)
+            if (hostLvl <= curHospitalLvl)
             {
                 col.a = 0.5f;
                 yuanNode.GetComponent<Image>().color = col;
