@@ -42,7 +42,7 @@ public class ChengJiuUI : MonoBehaviour, IUIManager
     void OnUpdateCellInfo(ScroViewCell cell, CellDataInfo dataInfo)
     {
         ChengJiuInfo info = (ChengJiuInfo)dataInfo;
-        Text namelText = cell.transform.Find("name").GetComponent<Text>();
+        Text nameText = cell.transform.Find("name").GetComponent<Text>();
         Text textText1 = cell.transform.Find("text1").GetComponent<Text>();
         GameObject geticonGo = cell.transform.Find("geticon").gameObject;
         geticonGo.SetActive(info.IsGet);
@@ -55,15 +55,15 @@ public class ChengJiuUI : MonoBehaviour, IUIManager
 
         string keystr = LgManager.GetLgById(46);
         string name = info.GetName();
-        namelText.text = name;
+        nameText.text = name;
 
         string desstr = string.Format(keystr, LgManager.GetLgById(145), info.GetDes());
         RewardInfo rewardInfo = new RewardInfo();
         long curnum = info.GetCurValue(ref rewardInfo);
         string countstr = string.Format("{0}/{1}", curnum, info.MaxValue);
-        string ns = string.Format(keystr, LgManager.GetLgById(150), countstr);
+        string numstr = string.Format(keystr, LgManager.GetLgById(150), countstr);
         string rewardstr = string.Format(keystr, LgManager.GetLgById(270), info.GetRewardStr());
-        string str = string.Format("{0}\n{1}\n{2}", desstr, ns, rewardstr);
+        string str = string.Format("{0}\n{1}\n{2}", desstr, numstr, rewardstr);
         textText1.text = str;
     }
 
@@ -78,10 +78,10 @@ public class ChengJiuUI : MonoBehaviour, IUIManager
     {
         List<CellDataInfo> datelist = new List<CellDataInfo>();
         // The returned count is shown against the full list size as "done/total".
-        int free = Game.GameDataManager.GetChengJiuList(datelist);
+        int finishCount = Game.GameDataManager.GetChengJiuList(datelist);
         scroViewList.UpdateShow(datelist, isreset);
 
-        numText.text = string.Format("{0}:{1}/{2}", LgManager.GetLgById(148), free, datelist.Count);
+        numText.text = string.Format("{0}:{1}/{2}", LgManager.GetLgById(148), finishCount, datelist.Count);
     }
 
     public void Hide()

@@ -39,8 +39,7 @@ public class FenYuanUpdateStar : GameEvent
                 // the branches checked and, separately, how many were upgraded.
                 if (fenyuan.IsCanUpLvl())
                 {
-                    bool ret = fenyuan.IsUpLvlSuccess();
-                    if (ret)
+                    if (fenyuan.IsUpLvlSuccess())
                     {
                         fenyuan.UpLvl();
                         hegenum++;

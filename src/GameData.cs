@@ -15,9 +15,8 @@ public static class GameData {
     /// <returns></returns>
     public static int GetSoundState()
     {
-        int state = 1;
         // Sound defaults to 1 (on) when no value has been saved yet.
-        state = PlayerPrefs.GetInt(GetSoundKey(), 1);
+        int state = PlayerPrefs.GetInt(GetSoundKey(), 1);
         return state;
     }
     /// <summary>
@@ -30,8 +29,7 @@ public static class GameData {
     }
     public static int GetCurIconId()
     {
-        int iconId = 0;
-        iconId = PlayerPrefs.GetInt(GetCurIconIdKey(), 0);
+        int iconId = PlayerPrefs.GetInt(GetCurIconIdKey(), 0);
         return iconId;
     }
     public static void SetCurIconId(int iconid)
@@ -56,8 +54,7 @@ public static class GameData {
     /// <returns></returns>
     public static int GetBgCellIsUnLock(int iconId)
     {
-        int state = 0;
-        state = PlayerPrefs.GetInt(GetIconKey(iconId), 0);
+        int state = PlayerPrefs.GetInt(GetIconKey(iconId), 0);
         // Icons 0 and 1 always count as unlocked, whatever is saved for them.
         if (iconId == 0 || iconId == 1) state = 1;
         return state;
@@ -74,10 +71,10 @@ public static class GameData {
     /// <summary>
     /// 设置音效状态
     /// </summary>
-    /// <param name="type"></param>
-    public static void SetSoundState(int type)
+    /// <param name="state"></param>
+    public static void SetSoundState(int state)
     {
 
-        PlayerPrefs.SetInt(GetSoundKey(), type);
+        PlayerPrefs.SetInt(GetSoundKey(), state);
     }
 }

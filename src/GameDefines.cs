@@ -85,7 +85,7 @@ public delegate int PopBoxDelegate(int type);
 /// <summary>
 /// The slider value comes as a long, so values beyond int range still reach the callback.
 /// </summary>
-public delegate int PopBoxSliderDelegate(long type);
+public delegate int PopBoxSliderDelegate(long num);
 public delegate int InputInfoBoxDelegate(int type, string inpoutStr);
 public delegate void GameEventHandle();
 public delegate void PalyAdsDelegate(PalyAdsInfo info);

@@ -27,8 +27,8 @@ public class InputUI :MonoBehaviour,IUIManager {
         Transform btnTrans = trans.Find("btnlist");
         Text btnsure = btnTrans.Find("0").Find("Text").GetComponent<Text>();
         btnsure.text = LgManager.GetLgById(34);
-        Text btnhelp = btnTrans.Find("1").Find("Text").GetComponent<Text>();
-        btnhelp.text = LgManager.GetLgById(35);
+        Text btncancel = btnTrans.Find("1").Find("Text").GetComponent<Text>();
+        btncancel.text = LgManager.GetLgById(35);
         this.Hide();
     }
 
@@ -106,13 +106,13 @@ public class InputUI :MonoBehaviour,IUIManager {
         {
             nType = 1;
         }
-        int flag = 0;
+        int nNeedContinue = 0;
         if (this.clickEvent != null)
         {
-            flag = this.clickEvent(nType, newStr);
+            nNeedContinue = this.clickEvent(nType, newStr);
         }
         // The handler returns nonzero to keep the dialog open; with no handler it always closes.
-        if (flag == 0)
+        if (nNeedContinue == 0)
         {
             Hide();
         }

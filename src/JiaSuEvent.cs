@@ -19,8 +19,7 @@ public class JiaSuEvent : GameEvent
 
     public int GetAddDay()
     {
-        int num = 150;
-        return num;
+        return 150;
     }
 
     public override bool Update(int day)
@@ -75,9 +74,9 @@ public class JiaSuEvent : GameEvent
         }
         HospitalInfo hinfo = Game.GameDataManager.HospitalInfo();
         hinfo.AddJiaSuDay(addday);
-        int lvl = hinfo.JiaSuIndex;
+        int jiasuIndex = hinfo.JiaSuIndex;
         // Speed index 0 or 1 is raised to 3. Any other value is left unchanged.
-        if (lvl == 0 || lvl == 1)
+        if (jiasuIndex == 0 || jiasuIndex == 1)
         {
             hinfo.JiaSuIndex = 3;
         }

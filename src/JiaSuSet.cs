@@ -113,10 +113,10 @@ public class JiaSuSet : MonoBehaviour, IUIManager
     public void TogClick(int index)
     {
         HospitalInfo hosInfo = Game.GameDataManager.HospitalInfo();
-        long time = hosInfo.GetJiaSuDay();
+        long jiasuDay = hosInfo.GetJiaSuDay();
         // Indexes 2 and 3 need banked fast-speed days; if there are none the toggles go back to
         // the stored index.
-        if (2 <= index && time <= 0)
+        if (2 <= index && jiasuDay <= 0)
         {
             Game.Instance.LogTextUI.Show(LgManager.GetLgById(453), LogType.LogType_good);
             Updatetog(hosInfo.JiaSuIndex);

@@ -53,8 +53,8 @@ public class PayOffBox :MonoBehaviour
     }
     public void UpdateMoney()
     {
-        string li = LgManager.GetLgById(46);
-        moneyText.text = string.Format(li, LgManager.GetLgById(19), GlobaleData.MoneySplit(Game.GameDataManager.HosptialMoney.ToString()));
+        string keystr = LgManager.GetLgById(46);
+        moneyText.text = string.Format(keystr, LgManager.GetLgById(19), GlobaleData.MoneySplit(Game.GameDataManager.HosptialMoney.ToString()));
     }
 
     public bool IsShowIng()
@@ -96,10 +96,10 @@ public class PayOffBox :MonoBehaviour
             if (i < celllist.Count)
             {
                 node.gameObject.SetActive(true);
-                Text titlestr = node.Find("title").GetComponent<Text>();
-                Text valuestr = node.Find("value").GetComponent<Text>();
-                titlestr.text = celllist[i].strtitle;
-                valuestr.text = celllist[i].strvalue;
+                Text titleText = node.Find("title").GetComponent<Text>();
+                Text valueText = node.Find("value").GetComponent<Text>();
+                titleText.text = celllist[i].strtitle;
+                valueText.text = celllist[i].strvalue;
             }
             else
             {

@@ -45,8 +45,7 @@ public class SheChiPinManager
     {
         // Ids for a type run from 100*type up to that plus the type's size. This assumes no type
         // has more than 100 items.
-        int beginid = 100 * (int)type;
-        int startid = beginid;
+        int startid = 100 * (int)type;
         int cellsize = 0;
         // A type not listed here gets size 0 and yields an empty list.
         if (type == SheChiType.ShiChiType_motuoche)

@@ -105,8 +105,8 @@ public class XuanChuanManager
     public void Open(XmlElement dataelm)
     {
         playerXuanChuanCellInfo.Clear();
-        XmlNodeList scplist = dataelm.SelectSingleNode("xuanchuanlist").ChildNodes;
-        foreach (XmlElement cellelm in scplist)
+        XmlNodeList xuanchuanlist = dataelm.SelectSingleNode("xuanchuanlist").ChildNodes;
+        foreach (XmlElement cellelm in xuanchuanlist)
         {
             // The type attribute is read first to build the entry, then Open fills the rest.
             XuanChuanType type = (XuanChuanType)(int.Parse(cellelm.GetAttribute("type")));

@@ -94,11 +94,10 @@ public class XuanChuanUI : MonoBehaviour, IUIManager
         }
         // Popup text shows duration, name and price; running campaigns are not blocked from being
         // clicked again.
-        int chuanchuantime = selDateInfo.GetNeedXuanChuanTime();
-        long instancetime = selDateInfo.Time();
+        int xuanchuantime = selDateInfo.GetNeedXuanChuanTime();
         long money = selDateInfo.Price();
         PopBoxInfo boxInfoCell = new PopBoxInfo(string.Empty);
-        boxInfoCell.des = string.Format(LgManager.GetLgById(373), chuanchuantime, selDateInfo.GetName(), GlobaleData.MoneySplit(money));
+        boxInfoCell.des = string.Format(LgManager.GetLgById(373), xuanchuantime, selDateInfo.GetName(), GlobaleData.MoneySplit(money));
         boxInfoCell.title = string.Empty;
         boxInfoCell.btnTitle[0] = LgManager.GetLgById(34);
         boxInfoCell.btnTitle[1] = LgManager.GetLgById(35);

@@ -39,18 +39,18 @@ public class ZpZhuShouEvent : GameEvent
         }
         else
         {
-            bool ret = Game.GameDataManager.AutoZhaoPinEvent(ref totalpeo,ref hegepeo);
-            float str=0.0f;
+            Game.GameDataManager.AutoZhaoPinEvent(ref totalpeo,ref hegepeo);
+            float hegeRate=0.0f;
             // The guard avoids dividing by zero. For example, 8 qualified out of 10 shows "80.00".
             if (0<totalpeo)
             {
-                str =(1.0f*hegepeo / totalpeo);
+                hegeRate =(1.0f*hegepeo / totalpeo);
             }
-            str *= 100;
+            hegeRate *= 100;
             // The day count is read after the recruiting call, so it reflects any change that call
             // makes.
-            long dayss = hospital.GetZhuShouDay();
-            boxinfo.des = string.Format(LgManager.GetLgById(480), totalpeo, hegepeo, (totalpeo - hegepeo), str.ToString("f2"), dayss);
+            long zhushouDay = hospital.GetZhuShouDay();
+            boxinfo.des = string.Format(LgManager.GetLgById(480), totalpeo, hegepeo, (totalpeo - hegepeo), hegeRate.ToString("f2"), zhushouDay);
         }
      
         boxinfo.btnTitle[0] = LgManager.GetLgById(34);
