@@ -22,7 +22,6 @@ namespace ByteDance.Union
 
         bool shown;
         Stopwatch clock;
-        Timer timer;
         Action onComplete;
 
         ABURewardVideoAd()
@@ -66,23 +65,22 @@ namespace ByteDance.Union
                 playing = this;
                 this.onComplete = onComplete;
                 clock = Stopwatch.StartNew();
-                timer = new Timer(Tick, null, TimeSpan.FromSeconds(PlaySeconds), Timeout.InfiniteTimeSpan);
+                new Thread(Play) { IsBackground = true }.Start();
             }
         }
 
-        // Reports only once the real clock has passed PlaySeconds; an early timer waits again.
-        void Tick(object state)
+        // Runs on a thread of its own, not the thread pool, whose busy threads can hold a timer back
+        // by half a second; reports only once the real clock has passed PlaySeconds.
+        void Play()
         {
+            double left;
+            while ((left = PlaySeconds - clock.Elapsed.TotalSeconds) > 0)
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(left));
+            }
             Action done;
             lock (playLock)
             {
-                double left = PlaySeconds - clock.Elapsed.TotalSeconds;
-                if (left > 0)
-                {
-                    timer.Change(TimeSpan.FromSeconds(left), Timeout.InfiniteTimeSpan);
-                    return;
-                }
-                timer.Dispose();
                 playing = null;
                 done = onComplete;
                 onComplete = null;
